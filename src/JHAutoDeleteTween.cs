@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class JHAutoDeleteTween : MonoBehaviour {
+	
+	public void AudoDelete()
+	{
+		Destroy(this.gameObject);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ZGBundleVersionData : MonoBehaviour {
+
+
+    public string BundleVersion = string.Empty;
+}
