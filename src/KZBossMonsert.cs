@@ -34,7 +34,7 @@ public class KZBossMonster : ZGMonster
         base.SetZGStatus(monsterData);
         if(KZPlayerData.GetInstance().PlayerCharacter.CurrentMap > 20)
         {
-            var str = KZPlayerData.GetInstance().PlayerCharacterType == ZGCharacterType.ZAG ? "BossZag" : "BossZig";
+            var str = KZPlayerData.GetInstance().PlayerCharacterType == enumKZCHARACTER.ZAG ? "BossZag" : "BossZig";
             this._animator.runtimeAnimatorController = ZGDataContainer.GetRuntimeAnimatorController(ZGLog.Msg("CTRL_", str));
         }
 
@@ -188,7 +188,7 @@ public class KZBossMonster : ZGMonster
 
         if (this.IsNoramlAttackCheck(data.Distance) && this._STATE_TYPE != ANIMATION_TYPE.BOSS_BACK)
         {
-            if(this._charaterType != ZGCharacterType.MONSTER) return;
+            if(this._charaterType != CHARACTER_STATE_TYPE.LIFE) return;
 
             if(UnityEngine.Random.Range(0f,100f) < data.PlayPercent)
             {
@@ -277,7 +277,7 @@ public class KZBossMonster : ZGMonster
     // Update is called once per frame
     void LateUpdate()
     {
-        if (this.IsNoramlAttackCheck(_monsterData.DISTANCE) && ZGPlayer.player._charaterType == ZGCharacterType.ZAG)
+        if (this.IsNoramlAttackCheck(_monsterData.DISTANCE) && ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
         /*스킬체크 & 기본공격*/
         {
             SetSkill();
@@ -507,7 +507,7 @@ public class KZBossMonster : ZGMonster
 
         if(ZGBlockManager._currentBlock == preBlock)
         {
-            ZGPlayer.player.SetState(ANIMATION_TYPE.FALL);
+            ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.DROP_DIE);
         }
 
         ZGBlockManager._playerLockBlock = null;
@@ -710,7 +710,7 @@ public class KZBossMonster : ZGMonster
     {
         if (ZGPlayer.player.IsShield == false)
         {
-            ZGPlayer.player.SetState(ANIMATION_TYPE.FALL);
+            ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.DROP_DIE);
         }
     }
     void MinoPush()

@@ -11,7 +11,7 @@ public class KZLastMapFailCutIn : MonoBehaviour
 
     public void OnOpen()
     {
-        _tex.mainTexture = (KZPlayerData.GetInstance().PlayerCharacterType == enumCharacterType.ZIG) ? _zigTexture : _zagTexture;
+        _tex.mainTexture = (KZPlayerData.GetInstance().PlayerCharacterType == enumKZCHARACTER.ZIG) ? _zigTexture : _zagTexture;
         _tex.gameObject.SetActive(true);
 
         Vector3 pos = _widgetTRS.localPosition;

@@ -128,7 +128,7 @@ public class KZLobby_Map : KZLobby_Base
         // 보스 이미지 로드 as성별
         if (map > 20)
         {
-            if (_playerData.PlayerCharacterType == enumKZCharacterType.ZAG)
+            if (_playerData.PlayerCharacterType == enumKZCHARACTER.ZAG)
             {
                 subfixStr = "_zag";
             }

@@ -42,6 +42,6 @@ public class KZLobby_Shop : KZLobby_Base
 
     public void ShopUIUpdate()
     {
-        potionCnt.text = _potion.Value.ToString();
+        potionCnt.text = _playerData.Potion.ToString();
     }
 }

@@ -45,7 +45,7 @@ public class KZNagaQueenTornado : MonoBehaviour {
                         {
                             if (!ZGPlayer.player._isJump)
                             {
-                                if (ZGPlayer.player._charaterType == PLAYER_TYPE.GENERAL)
+                                if (ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
                                 {
                                     if (ZGBlockManager._currentBlock == _target)
                                     {

@@ -261,7 +261,7 @@ public class KZSvItem
 
         int a_evolutionMax = zitem.MAX_GRADE;
 
-        if (a_evolutionMax == zitem.MAX_GRADE && EnchantValue == 10)
+        if (CurrentGrade == zitem.MAX_GRADE && EnchantValue == 10)
         {
             return true;
         }

@@ -510,7 +510,7 @@ public class ZGBlock : MonoBehaviour
 			pos = Camera.main.WorldToViewportPoint( _child.position );
 
 			// 플레이어가 현재 블락 위에 있을경우
-			if( ZGBlockManager._currentBlock == this && ZGPlayer.player._charaterType == E_CHARACTER.TROWAN)
+			if( ZGBlockManager._currentBlock == this && ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
 			{
 				ZGPlayer.player.SetState(100);
 			}

@@ -29,11 +29,11 @@ public class ZGMissile : MonoBehaviour {
 
         if (missile_length >= length)
         {
-            if (ZGPlayer.player._charaterType == PLAYER_TYPE.GENERAL)
+            if (ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
             {
                 if (!ZGPlayer.player.TEST_MODE)
                 {
-                    ZGPlayer.player.SetState((int)PLAYER_STATE.DAMAGE);
+                    ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.TIME_DIE);
                 }
             }
         }

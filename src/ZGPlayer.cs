@@ -676,7 +676,7 @@ public class ZGPlayer : ZGCharacter
 						ZGBlockManager._currentBlock._leftScript;
 					if(KZTutorialPlay.IsTutorial == true)
 					{
-						KZPopup.Instance.OnOpenTutorial("WeakBlockDrop");
+						KZPopup.Instance.OnOpenTutorial("WeakBlockDrop", null);
 					}
 					break;
 				case CHARACTER_STATE_TYPE.DROP_DIE :

@@ -25,7 +25,7 @@ public class ZGTrap : MonoBehaviour {
             {
                 if (!ZGPlayer.player._isJump)
                 {
-                    if (ZGPlayer.player._charaterType == PLAYER_TYPE.GENERAL)
+                    if (ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
                     {
                         if (ZGBlockManager._currentBlock._thisTRS == _thisTRS.parent.parent)
                         {
@@ -34,7 +34,7 @@ public class ZGTrap : MonoBehaviour {
                                 if (ZGBlockManager._stageType == STAGE_TYPE.Time ||
                                     ZGBlockManager._stageType == STAGE_TYPE.Fever)
                                 {
-                                    ZGPlayer.player.SetState((int)PLAYER_STATE.DAMAGE);
+                                    ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.TIME_DIE);
                                 }
                                 else
                                 {
@@ -43,7 +43,7 @@ public class ZGTrap : MonoBehaviour {
                                     PlayerQuestInGameCheckedClass.CLEAR_NO_TRAP = false;
                                     if (ZGPlayer.player.ObjectDamage((int)attack))
                                     {
-                                        ZGPlayer.player.SetState((int)PLAYER_STATE.DAMAGE);
+                                        ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.TIME_DIE);
                                     }
 
                                     if (KZTutorialPlay.IsTutorial)

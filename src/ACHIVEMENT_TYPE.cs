@@ -1,0 +1,8 @@
+public enum ACHIVEMENT_TYPE
+{
+	LEVELUP,
+	EVOLUTION,
+	ENCHANT,
+	TAKE,
+	KILL
+}

@@ -1,0 +1,11 @@
+public enum BLOCK_TYPE
+{
+	NONE,
+	WEAK,
+	STRONG,
+	SWITCH,
+	MOVING,
+	ATTACKER,
+	GOAL,
+	WALL
+}

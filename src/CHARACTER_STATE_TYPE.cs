@@ -1,0 +1,9 @@
+public enum CHARACTER_STATE_TYPE
+{
+	LIFE,
+	BLOCK_DIE = 100,
+	DROP_DIE,
+	PUSH_DIE,
+	TIME_DIE,
+	FIRE_DIE
+}

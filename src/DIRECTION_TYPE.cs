@@ -1,0 +1,5 @@
+public enum DIRECTION_TYPE
+{
+	LEFT,
+	RIGHT
+}

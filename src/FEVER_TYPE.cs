@@ -1,0 +1,9 @@
+public enum FEVER_TYPE
+{
+	H,
+	A,
+	E1,
+	R,
+	Y,
+	E2
+}

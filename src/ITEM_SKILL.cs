@@ -1,0 +1,16 @@
+public enum ITEM_SKILL
+{
+	HP_INC,
+	ATT_INC,
+	ARM_INC,
+	MAC_DEC,
+	ARW_DEC,
+	POT_INC,
+	CRI_INC,
+	HP_ABSO,
+	DMG_RFT,
+	HP_REV,
+	COIN_INC,
+	DMG_ABSO,
+	TRP_DEC
+}

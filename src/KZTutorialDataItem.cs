@@ -1,0 +1,5 @@
+public class KZTutorialDataItem
+{
+    public string Target = string.Empty;
+    public string Text = string.Empty;
+}

@@ -1,0 +1,8 @@
+public enum STAGE_TYPE
+{
+	Normal,
+	Fever,
+	Invisi,
+	Time,
+	Boss
+}

@@ -1,0 +1,5 @@
+public enum TRAP_TYPE
+{
+	FIRE,
+	PIKE
+}

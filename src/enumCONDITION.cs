@@ -1,0 +1,7 @@
+public enum enumCONDITION
+{
+	REVERSE,
+	POWER_DOWN,
+	STUN,
+	KING_STUN
+}

@@ -1,0 +1,6 @@
+public enum enumKZCHARACTER
+{
+	NONE = -1,
+	ZIG,
+	ZAG
+}

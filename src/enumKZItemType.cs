@@ -1,0 +1,11 @@
+public enum enumKZItemType
+{
+	NONE,
+	WEAPON,
+	HELMET,
+	ARMOR,
+	ARTIFACT,
+	ARTIFACT1,
+	ARTIFACT2,
+	POTION
+}

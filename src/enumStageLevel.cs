@@ -1,0 +1,6 @@
+public enum enumStageLevel
+{
+	NORMAL = 1,
+	HARD,
+	HELL
+}

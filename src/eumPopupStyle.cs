@@ -1,0 +1,6 @@
+public enum eumPopupStyle
+{
+	OK,
+	YESNO,
+	BUY
+}

@@ -1,0 +1,4 @@
+public class tagKZPopupData
+{
+    public eumPopupStyle Style;
+}

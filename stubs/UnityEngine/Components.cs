@@ -1,0 +1,250 @@
+// Part of the plain stand-in for the Unity engine: the built-in components and assets (camera, renderers, audio, physics, animator).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public static Camera main
+		{
+			get
+			{
+				foreach (var go in Engine.AllObjects(false))
+					if (go.tag == "MainCamera") { var c = go.GetComponent<Camera>(); if (c != null && c.enabled) return c; }
+				return null;
+			}
+		}
+		public bool orthographic { get; set; } = true;
+		public float orthographicSize { get; set; } = 5f;
+		public float nearClipPlane { get; set; } = 0.3f;
+		public float farClipPlane { get; set; } = 1000f;
+		public float depth { get; set; }
+		public int cullingMask { get; set; } = -1;
+		public Color backgroundColor { get; set; }
+		public float aspect => (float)Screen.width / Screen.height;
+		public int pixelWidth => Screen.width;
+		public int pixelHeight => Screen.height;
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			var l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			return new Vector3(l.x / (2f * orthographicSize * aspect) + 0.5f, l.y / (2f * orthographicSize) + 0.5f, l.z);
+		}
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			var l = new Vector3((position.x - 0.5f) * 2f * orthographicSize * aspect, (position.y - 0.5f) * 2f * orthographicSize, position.z);
+			return transform.position + transform.rotation * l;
+		}
+		public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z);
+		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z);
+		public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
+		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled { get; set; } = true;
+		public int sortingOrder { get; set; }
+		public string sortingLayerName { get; set; } = "Default";
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+		public bool flipX { get; set; }
+		public bool flipY { get; set; }
+	}
+
+	public class Sprite : Object
+	{
+		public Bounds bounds { get; set; } = new Bounds(Vector3.zero, new Vector3(1f, 1f, 0f));
+		public Texture2D texture { get; set; }
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; } = 100;
+		public virtual int height { get; set; } = 100;
+	}
+	public class Texture2D : Texture { }
+
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; } = "";
+		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
+		public override string ToString() => text;
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get; set; } = 1f;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		float playedAt;
+		bool playing, paused;
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool mute { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public bool isPlaying => playing && !paused && clip != null && (loop || Time.unscaledTime - playedAt < clip.length);
+		public void Play()
+		{
+			playing = true; paused = false; playedAt = Time.unscaledTime;
+			if (clip != null) Driver.PlayedClips.Add(clip.name);
+		}
+		public void Stop() { playing = false; paused = false; }
+		public void Pause() { if (isPlaying) paused = true; }
+		public void UnPause() => paused = false;
+		public void PlayOneShot(AudioClip c) { if (c != null) Driver.PlayedClips.Add(c.name); }
+		public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);
+		internal override void OnEngineEnable() { if (playOnAwake && clip != null) Play(); }
+		internal override void OnEngineDisable() => Stop();
+	}
+
+	public class ParticleSystem : Component
+	{
+		float playedAt;
+		bool playing;
+		public float duration { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public bool isPlaying => playing && (loop || Time.time - playedAt < duration);
+		public bool isStopped => !isPlaying;
+		public void Play() { playing = true; playedAt = Time.time; }
+		public void Play(bool withChildren) => Play();
+		public void Stop() => playing = false;
+		public void Stop(bool withChildren) => Stop();
+		public void Clear() { }
+		internal override void OnEngineEnable() { if (playOnAwake) Play(); }
+		internal override void OnEngineDisable() => Stop();
+	}
+
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode2D { Force = 0, Impulse = 1 }
+
+	public class Rigidbody2D : Component
+	{
+		public Vector2 velocity { get; set; }
+		public float angularVelocity { get; set; }
+		public bool isKinematic { get; set; }
+		public bool simulated { get; set; } = true;
+		public float gravityScale { get; set; } = 1f;
+		public float mass { get; set; } = 1f;
+		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
+		public void AddForce(Vector2 force, ForceMode2D mode) { if (!isKinematic) velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity { get; set; }
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; } = true;
+		public float mass { get; set; } = 1f;
+		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic) return;
+			float k = mode == ForceMode.Force ? Time.fixedDeltaTime / mass : mode == ForceMode.Impulse ? 1f / mass : mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1f;
+			velocity += force * k;
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+	}
+	public class SphereCollider : Collider
+	{
+		public float radius { get; set; } = 0.5f;
+		public Vector3 center { get; set; }
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 size { get; set; } = Vector3.one;
+		public Vector3 center { get; set; }
+	}
+
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger { get; set; }
+		public Vector2 offset { get; set; }
+		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+	}
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size { get; set; } = Vector2.one;
+	}
+	public class CircleCollider2D : Collider2D
+	{
+		public float radius { get; set; } = 0.5f;
+	}
+
+	public class Collision2D
+	{
+		public Collider2D collider { get; internal set; }
+		public Collider2D otherCollider { get; internal set; }
+		public Rigidbody2D rigidbody => collider.attachedRigidbody;
+		public GameObject gameObject => collider.gameObject;
+		public Transform transform => collider.transform;
+		public Vector2 relativeVelocity { get; internal set; }
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+		// One line of the controller file: a parameter value (or a trigger when value is null) and the methods it calls.
+		internal class Line { public string param, value; public List<(string method, string arg, float delay)> calls = new(); }
+		internal readonly List<Line> lines = new List<Line>();
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		RuntimeAnimatorController controller;
+		public float speed { get; set; } = 1f;
+		public bool applyRootMotion { get; set; }
+		public RuntimeAnimatorController runtimeAnimatorController
+		{
+			get => controller;
+			set { controller = value; Engine.Unschedule(this, null); }
+		}
+		public void SetInteger(string name, int value) => Set(name, value, value.ToString());
+		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
+		public void SetFloat(string name, float value) => Set(name, value, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
+		public void SetBool(string name, bool value) => Set(name, value, value ? "true" : "false");
+		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
+		public void SetTrigger(string name) => Fire(name, null);
+		public void ResetTrigger(string name) { }
+		public void Play(string stateName) => Fire(stateName, null);
+		public void Play(string stateName, int layer) => Play(stateName);
+		public void Play(string stateName, int layer, float normalizedTime) => Play(stateName);
+
+		void Set(string name, object value, string text)
+		{
+			bool same = parameters.TryGetValue(name, out var old) && old.Equals(value);
+			parameters[name] = value;
+			if (!same) Fire(name, text);
+		}
+
+		// A parameter value that changes the state (a controller line, which may call nothing) replaces the pending events by its own.
+		// The controller's line for this parameter value (or trigger) schedules its methods as animation events.
+		void Fire(string name, string value)
+		{
+			if (controller == null || go == null) return;
+			foreach (var line in controller.lines)
+			{
+				if (line.param != name || !string.Equals(line.value, value, System.StringComparison.OrdinalIgnoreCase)) continue;
+				Engine.Unschedule(this, null);
+				foreach (var (method, arg, delay) in line.calls)
+					Engine.Schedule(this, delay, method, () => { if (isActiveAndEnabled && speed > 0f) Engine.SendMessage(go, method, Prefab.ParseArg(arg), arg != null, SendMessageOptions.RequireReceiver); }, true);
+				return;
+			}
+		}
+	}
+}
