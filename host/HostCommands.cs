@@ -63,9 +63,12 @@ public static class HostCommands
 			GameObject go = Find(string.Join(" ", w, 1, k));
 			if (go == null) continue;
 			string method = w[k + 1];
-			if (k + 2 == w.Length) { go.SendMessage(method); return; }
+			// "Component.Method" calls that component's method alone, as a button aimed at one component does
+			Component only = method.Contains('.') ? go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == method.Split('.')[0]) : null;
+			if (only != null) method = method.Split('.')[1];
+			if (k + 2 == w.Length) { if (only != null) Send(only, method, null); else go.SendMessage(method); return; }
 			string arg = string.Join(" ", w.Skip(k + 2));
-			Type type = go.GetComponents<Component>()
+			Type type = (only != null ? new[] { only } : go.GetComponents<Component>())
 				.Select(c => c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
 				.Where(m => m != null && m.GetParameters().Length == 1)
 				.Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
@@ -80,10 +83,17 @@ public static class HostCommands
 			}
 			else if (type.IsEnum) value = Enum.Parse(type, arg, true);
 			else if (type != typeof(string)) value = Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
-			go.SendMessage(method, value);
+			if (only != null) Send(only, method, value); else go.SendMessage(method, value);
 			return;
 		}
 		Print("no object " + string.Join(" ", w.Skip(1)));
+	}
+
+	static void Send(Component c, string method, object value)
+	{
+		MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+		if (m == null) Print("no method " + method);
+		else m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
 	}
 
 	// By name or path ("A/B" matches B under A), the first active match, else any match, inactive objects too.
