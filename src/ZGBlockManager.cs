@@ -59,10 +59,10 @@ public static class ZGBlockManager
 		return pattern == _endPattern;
 	}
 
-	// 패턴의 첫 블록을 block 의 왼쪽이나 오른쪽에 잇는다, 지나온 패턴은 화면 밖에서 지운다
+	// 패턴의 첫 블록을 block 의 가운데 쪽에 잇는다, 지나온 패턴은 화면 밖에서 지운다
 	static ZGBlockPattern Link(ZGBlock block, string name, bool bossRun)
 	{
-		bool isLeft = Random.Range(0, 2) == 0;
+		bool isLeft = block._thisTRS.position.x > 0.07f;
 		ZGBlockPattern pattern = Make(name, NextPos(block._thisTRS.position, isLeft), bossRun);
 		ZGBlock first = pattern._blockList[0];
 		if (isLeft)

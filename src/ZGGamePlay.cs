@@ -9,8 +9,6 @@ public class ZGGamePlay : MonoBehaviour
 	public ZGSpriteScreenSize _background;
 	public Transform _cameraTRS;
 	public Vector3 _cameraOffset = new Vector3(0f, 0.3f, -10f);
-	public ZGBuffFontEffect _buffFontEffect;
-	public ZGBuffFontEffect[] _feverEffect;
 
 	void Awake()
 	{
@@ -31,8 +29,6 @@ public class ZGGamePlay : MonoBehaviour
 		// 시작 맵과 첫 패턴 (피버 맵, 피버 뒤의 마지막 패턴)
 		ZGBlockManager.MakeStage(map - 1, stage - 1);
 
-		ZGPlayer.player._buffFontEffect = _buffFontEffect;
-		ZGPlayer.player._feverEffect = _feverEffect;
 		ZGPlayer.player.Init();
 
 		ZGUIManager._instance._hourglassProc.Init(character);

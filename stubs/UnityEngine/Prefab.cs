@@ -133,6 +133,8 @@ namespace UnityEngine
 			{
 				var path = s.Substring(1).Trim();
 				var go = byPath.TryGetValue(path, out var g) ? g : Engine.Find(path) ?? throw new Exception("No object " + path);
+				// a [Serializable] class of views: made anew, its views taken or made under that object
+				if (IsSerializableClass(t)) { var o = Activator.CreateInstance(t, true); Wire(o, () => go, 1); return o; }
 				return t.IsAssignableFrom(typeof(GameObject)) ? go : go.GetComponent(t);
 			}
 			if (t == typeof(bool)) return bool.Parse(s);
