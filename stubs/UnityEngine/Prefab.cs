@@ -70,6 +70,7 @@ namespace UnityEngine
 			foreach (var go in byPath.Values)
 				foreach (var c in go.comps.ToArray())
 					if (!IsView(c.GetType())) Wire(c, () => go, 0);
+			setNull.Clear();
 			if (inWorld)
 			{
 				foreach (var r in roots) { r.inScene = true; Engine.AddRoot(r); }
@@ -77,6 +78,9 @@ namespace UnityEngine
 			}
 			return roots;
 		}
+
+		// fields that a line sets to null: they stay null, as an empty reference does in Unity
+		static readonly HashSet<(object, string)> setNull = new HashSet<(object, string)>();
 
 		// "Path.Component.field[.field] = value"; the path may hold dots, so the longest path naming an object with that component wins
 		static void Assign(string left, string value, Dictionary<string, GameObject> byPath)
@@ -91,7 +95,13 @@ namespace UnityEngine
 				for (int m = k + 1; m < parts.Length; m++)
 				{
 					var (type, get, set) = Member(target.GetType(), parts[m]);
-					if (m == parts.Length - 1) { set(target, Convert(value, type, byPath)); return; }
+					if (m == parts.Length - 1)
+					{
+						var v = Convert(value, type, byPath);
+						if (v == null) setNull.Add((target, parts[m]));
+						set(target, v);
+						return;
+					}
 					var inner = get(target);
 					if (inner == null) set(target, inner = Activator.CreateInstance(type, true));
 					target = inner;
@@ -186,6 +196,7 @@ namespace UnityEngine
 				{
 					if (!Serialized(f)) continue;
 					var v = f.GetValue(obj);
+					if (v == null && setNull.Contains((obj, f.Name))) continue;
 					if (v == null) { v = MakeUp(f.FieldType, holder, f.Name, depth); if (v != null) f.SetValue(obj, v); }
 					else Fill(v, f.FieldType, holder, f.Name, depth);
 				}
