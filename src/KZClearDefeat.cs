@@ -452,5 +452,6 @@ public class KZClearItemData
             }
         }
 		_grid.Reposition ();
+		KZPlayerData.GetInstance().Save();
 	}
 }

@@ -27,7 +27,9 @@ public static class ZGBlockManager
 			if (KZFeverUI.IsFeverLastMap == false)
 				for (int i = 0; i < 2 + stage / 3; i++)
 					_patterns.Add(_stageType == STAGE_TYPE.Invisi ? "Pattern_Invisi" : _pool[(map + stage + i) % _pool.Length]);
-			_patterns.Add(BOSS_MAP ? "Pattern_Boss" : "Pattern_End");
+			// 보스 스테이지의 끝 패턴: 골렘, 미노타우로스, 마지막 보스는 제 패턴 (Pattern_Boss<CODE>)
+			string boss = ZGDataContainer.GetMonsterBoss(map + 1, stage + 1).CODE;
+			_patterns.Add(BOSS_MAP ? ("M030 M050 M055".Contains(boss) ? "Pattern_Boss" + boss : "Pattern_Boss") : "Pattern_End");
 		}
 
 		_playerLockBlock = null;
@@ -92,6 +94,9 @@ public static class ZGBlockManager
 	{
 		List<ZGBlockTypeData> group = new List<ZGBlockTypeData>();
 		BLOCK_OBJECT type;
+		// 미노타우로스 패턴의 키 포인트 몬스터
+		if (name == "Point" || name == "Doorman")
+			name = "Monster";
 		if (System.Enum.TryParse(name.Split(' ')[0], true, out type))
 		{
 			if (bossRun == false)

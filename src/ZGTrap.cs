@@ -16,6 +16,7 @@ public class ZGTrap : MonoBehaviour {
         trap.Copy(_trapData);
     }
 
+    void Attack() { _isAttack = true; }
 	// Update is called once per frame
 	private void LateUpdate ()
     {

@@ -36,7 +36,7 @@ public abstract class UITweener : MonoBehaviour
 			factor = Math.Clamp(factor, 0f, 1f);
 			Sample();
 			enabled = false;
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, gameObject, SendMessageOptions.DontRequireReceiver); // the tweened object, for a receiver that takes it
 		}
 		else Sample();
 	}

@@ -211,8 +211,10 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
 			get => controller;
-			set { controller = value; Engine.Unschedule(this, null); }
+			set { if (controller == value) return; controller = value; Engine.Unschedule(this, null); }
 		}
+		// the default state: the controller's "Entry" line, played when the animator is enabled
+		internal override void OnEngineEnable() => Fire("Entry", null);
 		public void SetInteger(string name, int value) => Set(name, value, value.ToString());
 		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
 		public void SetFloat(string name, float value) => Set(name, value, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
