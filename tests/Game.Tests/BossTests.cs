@@ -12,11 +12,7 @@ public class BossTests : GameTest
 	// the save has the stages before it cleared; the map screen opens stage 10 of the map and Go starts it
 	void StartStage10(int map, int level)
 	{
-		KZDarkShopGrid._darkShopList = null;
-		KZTutorialLobby.isTutorial = false;
-		PlayerPrefs.SetString("TUTORIAL_PLAY", "Y");
-		PlayerPrefs.SetString("Cartoon_OPENING", "Y");
-		Run("wait 5", "tap UI Root TouchToScreen", "wait 3", "tap UI Root Clk_SelectOk_ZIG", "wait 1");
+		Lobby();
 		KZSvCharacter c = data.PlayerCharacter;
 		c.GetStat().LEVEL = level;
 		for (int m = 0; m < map; m++)

@@ -6,16 +6,6 @@ public class LobbyTests : GameTest
 {
 	readonly KZPlayerData data = KZPlayerData.GetInstance();
 
-	// past the opening cartoon and the lobby tutorial: the title, then Zig chosen
-	static void Lobby()
-	{
-		KZDarkShopGrid._darkShopList = null;
-		KZTutorialLobby.isTutorial = false;
-		PlayerPrefs.SetString("TUTORIAL_PLAY", "Y");
-		PlayerPrefs.SetString("Cartoon_OPENING", "Y");
-		Run("wait 5", "tap UI Root TouchToScreen", "wait 3", "tap UI Root Clk_SelectOk_ZIG", "wait 1");
-	}
-
 	[Fact]
 	public void UpgradeEnchantsWithCoinsAndEvolvesWithGemsAtTen()
 	{

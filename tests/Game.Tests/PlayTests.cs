@@ -9,15 +9,6 @@ public class PlayTests : GameTest
 	readonly KZPlayerData data = KZPlayerData.GetInstance();
 	KZSvCharacter Zig => data.PlayerCharacter;
 
-	// Zig past the opening and the tutorials, in the lobby
-	static void Lobby()
-	{
-		KZTutorialLobby.isTutorial = false;
-		PlayerPrefs.SetString("TUTORIAL_PLAY", "Y");
-		PlayerPrefs.SetString("Cartoon_OPENING", "Y");
-		Run("wait 5", "tap UI Root TouchToScreen", "wait 3", "tap UI Root Clk_SelectOk_ZIG", "wait 1");
-	}
-
 	// the stage set on the character and PlayScene loaded, as Clk_Go does
 	void Go(int map, int stage)
 	{

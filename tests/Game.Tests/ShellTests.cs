@@ -6,15 +6,6 @@ public class ShellTests : GameTest
 	const string Popup = "Popup UI(Clone)", Talk = "tap Tutorial Panel depth 1000(Clone) Clk_Talk";
 	readonly KZPlayerData data = KZPlayerData.GetInstance();
 
-	// a player past the opening cartoon and the lobby tutorial: the title, then Zig chosen in the lobby
-	static string Lobby()
-	{
-		KZTutorialLobby.isTutorial = false;
-		PlayerPrefs.SetString("TUTORIAL_PLAY", "Y");
-		PlayerPrefs.SetString("Cartoon_OPENING", "Y");
-		return Run("wait 5", "tap UI Root TouchToScreen", "wait 3", "tap UI Root Clk_SelectOk_ZIG", "wait 1", "screen");
-	}
-
 	// the lobby home with today's attendance taken and its board closed
 	static void Home()
 	{
