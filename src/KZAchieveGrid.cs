@@ -1,17 +1,8 @@
 using UnityEngine;
-using System.Collections;
 
-public class KZAchieveGrid : MonoBehaviour {
+public class KZAchieveGrid : KZGrid {
 
     Transform item;
-
-    void OnDisable()
-    {
-        foreach (Transform child in transform)
-        {
-            Destroy(child.gameObject);
-        }
-    }
 
     public void InitItem(KZSvCharacter character, KZSvAchievement[] list)
     {
@@ -33,13 +24,6 @@ public class KZAchieveGrid : MonoBehaviour {
         StartCoroutine(RePosition());
     }
 
-    IEnumerator RePosition()
-    {
-        yield return null;
-
-        GetComponent<UIGrid>().Reposition();
-    }
-
     public AchieveUISet MappingUI(Transform obj)
     {
         AchieveUISet ui = new AchieveUISet();
@@ -56,15 +40,5 @@ public class KZAchieveGrid : MonoBehaviour {
         ui.Reword = GetChildObj(obj, "Reword").GetComponent<UILabel>();
 
         return ui;
-    }
-
-    Transform GetChildObj(Transform source, string strName)
-    {
-        foreach (Transform child in source.GetComponentsInChildren<Transform>(true))
-        {
-            if (child.name == strName)
-                return child;
-        }
-        return null;
     }
 }

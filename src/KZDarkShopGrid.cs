@@ -1,19 +1,10 @@
 using UnityEngine;
-using System.Collections;
 
-public class KZDarkShopGrid : MonoBehaviour {
+public class KZDarkShopGrid : KZGrid {
 
     public static KZSvDarkShopData[] _darkShopList;
 
     Transform item;
-
-    void OnDisable()
-    {
-        foreach (Transform child in transform)
-        {
-            Destroy(child.gameObject);
-        }
-    }
 
     public void InitItem()
     {
@@ -45,22 +36,5 @@ public class KZDarkShopGrid : MonoBehaviour {
         }
 
         StartCoroutine(RePosition());
-    }
-
-    IEnumerator RePosition()
-    {
-        yield return null;
-
-        GetComponent<UIGrid>().Reposition();
-    }
-
-    Transform GetChildObj(Transform source, string strName)
-    {
-        foreach (Transform child in source.GetComponentsInChildren<Transform>(true))
-        {
-            if (child.name == strName)
-                return child;
-        }
-        return null;
     }
 }

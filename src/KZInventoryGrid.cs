@@ -1,17 +1,8 @@
 using UnityEngine;
-using System.Collections;
 
-public class KZInventoryGrid : MonoBehaviour {
+public class KZInventoryGrid : KZGrid {
 
     Transform item;
-
-    void OnDisable()
-    {
-        foreach (Transform child in transform)
-        {
-            Destroy(child.gameObject);
-        }
-    }
 
     public void InitItem(KZSvCharacter character, KZSvItem[] items, string equippedCode)
     {
@@ -31,13 +22,6 @@ public class KZInventoryGrid : MonoBehaviour {
         }
 
         StartCoroutine(RePosition());
-    }
-
-    IEnumerator RePosition()
-    {
-        yield return null;
-
-        GetComponent<UIGrid>().Reposition();
     }
 
     public ItemUISet MappingUI(Transform obj)
@@ -65,15 +49,5 @@ public class KZInventoryGrid : MonoBehaviour {
         ui.ButtonStep = GetChildObj(obj, "ButtonStep").GetComponent<UILabel>();
 
         return ui;
-    }
-
-    Transform GetChildObj(Transform source, string strName)
-    {
-        foreach (Transform child in source.GetComponentsInChildren<Transform>(true))
-        {
-            if (child.name == strName)
-                return child;
-        }
-        return null;
     }
 }

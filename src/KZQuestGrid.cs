@@ -1,17 +1,8 @@
 using UnityEngine;
-using System.Collections;
 
-public class KZQuestGrid : MonoBehaviour {
+public class KZQuestGrid : KZGrid {
 
     Transform item;
-
-    void OnDisable()
-    {
-        foreach (Transform child in transform)
-        {
-            Destroy(child.gameObject);
-        }
-    }
 
     public void InitQuestItem(KZSvQuest[] list)
     {
@@ -33,13 +24,6 @@ public class KZQuestGrid : MonoBehaviour {
         StartCoroutine(RePosition());
     }
 
-    IEnumerator RePosition()
-    {
-        yield return null;
-
-        GetComponent<UIGrid>().Reposition();
-    }
-
     public QuestUISet MappingUI(Transform obj)
     {
         QuestUISet ui = new QuestUISet();
@@ -54,15 +38,5 @@ public class KZQuestGrid : MonoBehaviour {
         ui.ProgressLabel = GetChildObj(obj, "ProgressLabel").GetComponent<UILabel>();
 
         return ui;
-    }
-
-    Transform GetChildObj(Transform source, string strName)
-    {
-        foreach (Transform child in source.GetComponentsInChildren<Transform>(true))
-        {
-            if (child.name == strName)
-                return child;
-        }
-        return null;
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
-using System.Collections;
 
-public class KZShopGrid : MonoBehaviour {
+public class KZShopGrid : KZGrid {
 
     public ShopItem[] images = new ShopItem[] {
         new ShopItem { code = "com.allerio.bkzero.1", price = "0.99", sellType = enumKZSellType.CASH, provideType = enumKZSellType.GEM, quan = "10" },
@@ -14,14 +13,6 @@ public class KZShopGrid : MonoBehaviour {
     };
 
     Transform item;
-
-    void OnDisable()
-    {
-        foreach (Transform child in transform)
-        {
-            Destroy(child.gameObject);
-        }
-    }
 
     public void InitItem()
     {
@@ -42,22 +33,5 @@ public class KZShopGrid : MonoBehaviour {
         }
 
         StartCoroutine(RePosition());
-    }
-
-    IEnumerator RePosition()
-    {
-        yield return null;
-
-        GetComponent<UIGrid>().Reposition();
-    }
-
-    Transform GetChildObj(Transform source, string strName)
-    {
-        foreach (Transform child in source.GetComponentsInChildren<Transform>(true))
-        {
-            if (child.name == strName)
-                return child;
-        }
-        return null;
     }
 }
