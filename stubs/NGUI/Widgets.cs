@@ -59,7 +59,7 @@ public class UIProgressBar : UIWidgetContainer
 
 public class UIGrid : UIWidgetContainer
 {
-	public enum Arrangement { Horizontal, Vertical }
+	public enum Arrangement { Horizontal }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine;

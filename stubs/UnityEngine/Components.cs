@@ -14,13 +14,7 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
 		public float aspect => (float)Screen.width / Screen.height;
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
@@ -41,38 +35,25 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 	}
 
-	public class Renderer : Component
-	{
-		public bool enabled { get; set; } = true;
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-	}
+	public class Renderer : Component { }
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class Sprite : Object
 	{
-		public Bounds bounds { get; set; } = new Bounds(Vector3.zero, new Vector3(1f, 1f, 0f));
-		public Texture2D texture { get; set; }
+		public Bounds bounds { get; set; } = new Bounds(new Vector3(1f, 1f, 0f));
 	}
 
-	public class Texture : Object
-	{
-		public virtual int width { get; set; } = 100;
-		public virtual int height { get; set; } = 100;
-	}
+	public class Texture : Object { }
 	public class Texture2D : Texture { }
 
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; } = "";
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 		public override string ToString() => text;
 	}
 
@@ -87,9 +68,7 @@ namespace UnityEngine
 		bool playing, paused;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying => playing && !paused && clip != null && (loop || Time.unscaledTime - playedAt < clip.length);
 		public void Play()
@@ -99,9 +78,6 @@ namespace UnityEngine
 		}
 		public void Stop() { playing = false; paused = false; }
 		public void Pause() { if (isPlaying) paused = true; }
-		public void UnPause() => paused = false;
-		public void PlayOneShot(AudioClip c) { if (c != null) Driver.PlayedClips.Add(c.name); }
-		public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);
 		internal override void OnEngineEnable() { if (playOnAwake && clip != null) Play(); }
 		internal override void OnEngineDisable() => Stop();
 	}
@@ -114,23 +90,18 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying => playing && (loop || Time.time - playedAt < duration);
-		public bool isStopped => !isPlaying;
 		public void Play() { playing = true; playedAt = Time.time; }
-		public void Play(bool withChildren) => Play();
 		public void Stop() => playing = false;
-		public void Stop(bool withChildren) => Stop();
-		public void Clear() { }
 		internal override void OnEngineEnable() { if (playOnAwake) Play(); }
 		internal override void OnEngineDisable() => Stop();
 	}
 
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
+	public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
+	public enum ForceMode2D { Force = 0 }
 
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
-		public float angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool simulated { get; set; } = true;
 		public float gravityScale { get; set; } = 1f;
@@ -157,18 +128,12 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 	}
 	public class SphereCollider : Collider
 	{
 		public float radius { get; set; } = 0.5f;
-		public Vector3 center { get; set; }
 	}
-	public class BoxCollider : Collider
-	{
-		public Vector3 size { get; set; } = Vector3.one;
-		public Vector3 center { get; set; }
-	}
+	public class BoxCollider : Collider { }
 
 	public class Collider2D : Behaviour
 	{
@@ -185,15 +150,7 @@ namespace UnityEngine
 		public float radius { get; set; } = 0.5f;
 	}
 
-	public class Collision2D
-	{
-		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody => collider.attachedRigidbody;
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Vector2 relativeVelocity { get; internal set; }
-	}
+	public class Collision2D { }
 
 	public class RuntimeAnimatorController : Object
 	{
@@ -207,7 +164,6 @@ namespace UnityEngine
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		RuntimeAnimatorController controller;
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
 			get => controller;
@@ -216,16 +172,8 @@ namespace UnityEngine
 		// the default state: the controller's "Entry" line, played when the animator is enabled
 		internal override void OnEngineEnable() => Fire("Entry", null);
 		public void SetInteger(string name, int value) => Set(name, value, value.ToString());
-		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-		public void SetFloat(string name, float value) => Set(name, value, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
 		public void SetBool(string name, bool value) => Set(name, value, value ? "true" : "false");
-		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
 		public void SetTrigger(string name) => Fire(name, null);
-		public void ResetTrigger(string name) { }
-		public void Play(string stateName) => Fire(stateName, null);
-		public void Play(string stateName, int layer) => Play(stateName);
-		public void Play(string stateName, int layer, float normalizedTime) => Play(stateName);
 
 		void Set(string name, object value, string text)
 		{
@@ -244,7 +192,7 @@ namespace UnityEngine
 				if (line.param != name || !string.Equals(line.value, value, System.StringComparison.OrdinalIgnoreCase)) continue;
 				Engine.Unschedule(this, null);
 				foreach (var (method, arg, delay) in line.calls)
-					Engine.Schedule(this, delay, method, () => { if (isActiveAndEnabled && speed > 0f) Engine.SendMessage(go, method, Prefab.ParseArg(arg), arg != null, SendMessageOptions.RequireReceiver); }, true);
+					Engine.Schedule(this, delay, method, () => { if (isActiveAndEnabled && speed > 0f) Engine.SendMessage(go, method, Prefab.ParseArg(arg), arg != null, SendMessageOptions.RequireReceiver); });
 				return;
 			}
 		}

@@ -43,7 +43,6 @@ namespace UnityEngine
 			if (Engine.inFrame) { pendingScene = name; return; }
 			Engine.Clear(false);
 			Engine.sceneName = name;
-			Engine.levelLoadTime = Time.time;
 			SceneBuilder?.Invoke(name);
 		}
 

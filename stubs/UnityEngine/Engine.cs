@@ -25,10 +25,9 @@ namespace UnityEngine
 		static readonly List<Timer> timers = new List<Timer>();
 		static readonly List<Object> doomed = new List<Object>();
 		internal static bool inFrame;
-		internal static float levelLoadTime;
 		internal static string sceneName = "";
 
-		class Timer { public Object owner; public string key; public float at; public Action act; public bool anim; }
+		class Timer { public Object owner; public string key; public float at; public Action act; }
 
 		internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) => roots.Remove(go);
@@ -178,10 +177,9 @@ namespace UnityEngine
 		}
 
 		// ---- timers: Invoke, Destroy(obj, t), animation events ----
-		internal static void Schedule(Object owner, float delay, string key, Action act, bool anim = false) =>
-			timers.Add(new Timer { owner = owner, key = key, at = Time.time + delay, act = act, anim = anim });
+		internal static void Schedule(Object owner, float delay, string key, Action act) =>
+			timers.Add(new Timer { owner = owner, key = key, at = Time.time + delay, act = act });
 		internal static void Unschedule(Object owner, string key) => timers.RemoveAll(t => t.owner == (object)owner && (key == null || t.key == key));
-		internal static bool IsScheduled(Object owner, string key) => timers.Exists(t => t.owner == (object)owner && t.key == key);
 
 		// ---- destruction ----
 		internal static void Destroy(Object obj, float t)
@@ -254,7 +252,6 @@ namespace UnityEngine
 			timers.Clear();
 			doomed.Clear();
 			Physics.Reset();
-			levelLoadTime = 0f;
 			sceneName = "";
 		}
 

@@ -80,9 +80,8 @@ namespace UnityEngine
 					}
 					else
 					{
-						var rel = (ra != null ? ra.velocity : Vector2.zero) - (rb != null ? rb.velocity : Vector2.zero);
-						Engine.SendMessage(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a, relativeVelocity = -rel }, true, SendMessageOptions.DontRequireReceiver);
-						Engine.SendMessage(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b, relativeVelocity = rel }, true, SendMessageOptions.DontRequireReceiver);
+						Engine.SendMessage(a.gameObject, "OnCollisionEnter2D", new Collision2D(), true, SendMessageOptions.DontRequireReceiver);
+						Engine.SendMessage(b.gameObject, "OnCollisionEnter2D", new Collision2D(), true, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			touching.Clear();

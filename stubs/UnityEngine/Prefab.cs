@@ -149,14 +149,13 @@ namespace UnityEngine
 			}
 			if (t == typeof(bool)) return bool.Parse(s);
 			if (t.IsEnum) return Enum.Parse(t, s, true);
-			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color))
+			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color))
 			{
 				var f = new float[4];
 				var ns = s.Trim('(', ')').Replace(',', ' ').Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0; i < ns.Length && i < 4; i++) f[i] = float.Parse(ns[i].TrimEnd('f'), CultureInfo.InvariantCulture);
 				if (t == typeof(Vector2)) return new Vector2(f[0], f[1]);
 				if (t == typeof(Vector3)) return new Vector3(f[0], f[1], f[2]);
-				if (t == typeof(Vector4)) return new Vector4(f[0], f[1], f[2], f[3]);
 				return new Color(f[0], f[1], f[2], ns.Length > 3 ? f[3] : 1f);
 			}
 			if (t.IsPrimitive || t == typeof(decimal)) return System.Convert.ChangeType(s.TrimEnd('f'), t, CultureInfo.InvariantCulture);

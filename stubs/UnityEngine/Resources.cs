@@ -19,7 +19,6 @@ namespace UnityEngine
 		static bool IsArt(Type t) => typeof(Sprite).IsAssignableFrom(t) || typeof(Texture).IsAssignableFrom(t) || typeof(AudioClip).IsAssignableFrom(t);
 
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			var key = path + "|" + systemTypeInstance.Name;
@@ -43,6 +42,5 @@ namespace UnityEngine
 		}
 
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 }
