@@ -116,6 +116,7 @@ public class KZPause : MonoBehaviour {
     void Out()
     {
         Close();
+        KZFeverUI.FeverEnd();
 
         KZLoading.LoadLevel("Lobby", null, 1f);
         ZGSoundMgr.ChangeBGMSound("bgm_main");

@@ -16,7 +16,16 @@ public class ZGTrap : MonoBehaviour {
         trap.Copy(_trapData);
     }
 
-    void Attack() { _isAttack = true; }
+    private void Attack()
+    {
+        _isAttack = true;
+    }
+
+    private void AttackEnd()
+    {
+        _isAttack = false;
+    }
+
 	// Update is called once per frame
 	private void LateUpdate ()
     {

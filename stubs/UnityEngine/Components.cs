@@ -169,7 +169,7 @@ namespace UnityEngine
 			get => controller;
 			set { if (controller == value) return; controller = value; Engine.Unschedule(this, null); }
 		}
-		// the default state: the controller's "Entry" line, played when the animator is enabled
+		// the default state: the controller's "Entry" line, played when the animator is enabled and again at its end
 		internal override void OnEngineEnable() => Fire("Entry", null);
 		public void SetInteger(string name, int value) => Set(name, value, value.ToString());
 		public void SetBool(string name, bool value) => Set(name, value, value ? "true" : "false");
@@ -193,6 +193,8 @@ namespace UnityEngine
 				Engine.Unschedule(this, null);
 				foreach (var (method, arg, delay) in line.calls)
 					Engine.Schedule(this, delay, method, () => { if (isActiveAndEnabled && speed > 0f) Engine.SendMessage(go, method, Prefab.ParseArg(arg), arg != null, SendMessageOptions.RequireReceiver); });
+				// the default state repeats: it starts again at its last event
+				if (name == "Entry" && line.calls.Count > 0) Engine.Schedule(this, line.calls[^1].delay, null, () => Fire(name, null));
 				return;
 			}
 		}

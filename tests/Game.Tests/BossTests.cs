@@ -29,6 +29,9 @@ public class BossTests : GameTest
 
 	static KZBossMonster Boss => UnityEngine.Object.FindObjectOfType<KZBossMonster>();
 
+	// the boss waits above the screen, where its run skills go on
+	static bool Above => Boss != null && Camera.main.WorldToViewportPoint(Boss.transform.position).y > 1f;
+
 	static bool Leads(ZGBlock b, int depth)
 	{
 		if (b == null || !b.gameObject.activeSelf || b._blockType == BLOCK_TYPE.WALL || depth > 40)
@@ -87,6 +90,16 @@ public class BossTests : GameTest
 		Assert.False(Shown("EatModeUI(Clone)"));
 		Assert.False(player._isAction);
 		Assert.Equal(1f, player._bodySprite.color.a);
+	}
+
+	// the slime king's thrown slime and the skeleton king's axes
+	[Theory]
+	[InlineData(1, 60, "BossSkill_SlimeThrow(Clone)")]
+	[InlineData(5, 20, "03_Boss_skill_3(Clone)")]
+	public void FledBossesThrowFromAboveTheScreen(int map, int level, string thrown)
+	{
+		StartStage10(map, level);
+		PlayUntil(() => Above && HostCommands.Find(thrown) != null);
 	}
 
 	[Fact]
@@ -148,6 +161,7 @@ public class BossTests : GameTest
 		Assert.Equal(0, standing());
 		Assert.Contains("\"5\"", Run("screen UI Root/BossCountDown"));
 
+		Assert.False(Shown("UI Root/FailCutIn/_tex"));
 		Run("wait 5.5");
 		Assert.True(Shown("UI Root/FailCutIn/_tex"));
 		Assert.Equal(0f, Time.timeScale);

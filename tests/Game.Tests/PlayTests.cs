@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,11 +38,23 @@ public class PlayTests : GameTest
 		b != null && b.gameObject.activeSelf && b._blockType != BLOCK_TYPE.WALL && depth < 30
 		&& (to(b) || Leads(b._leftScript, to, depth + 1) || Leads(b._rightScript, to, depth + 1));
 
-	// jumps toward the nearest block that `to` picks, else on toward the goal, bumping what stands in the way, until standing on it
+	// a trap's fire or pikes are up (its animation armed it)
+	static bool Up(ZGTrap t) => (bool)typeof(ZGTrap).GetField("_isAttack", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(t);
+
+	// jumps toward the nearest block that `to` picks, else on toward the goal, bumping what stands in the way, until standing on it;
+	// a trap is jumped on just as it goes down
 	static void JumpTo(Func<ZGBlock, bool> to)
 	{
 		for (int i = 0; i < 80 && !Ended && (At == null || ZGPlayer.player._isJump || !to(At)); i++)
-			Run(At == null ? "" : Info + (Leads(At._leftScript, to) || !Leads(At._rightScript, to) && Leads(At._leftScript, Goal) ? "Clk_Left" : "Clk_RIght"), "wait 0.5");
+		{
+			bool left = At != null && (Leads(At._leftScript, to) || !Leads(At._rightScript, to) && Leads(At._leftScript, Goal));
+			if ((left ? At._leftScript : At._rightScript)?.GetComponentInChildren<ZGTrap>() is ZGTrap trap)
+			{
+				for (int k = 0; k < 30 && !Up(trap); k++) Run("wait 0.1");
+				for (int k = 0; k < 30 && Up(trap); k++) Run("wait 0.1");
+			}
+			Run(At == null ? "" : Info + (left ? "Clk_Left" : "Clk_RIght"), "wait 0.5");
+		}
 	}
 
 	// one jump at the monster beside the player
@@ -54,7 +67,7 @@ public class PlayTests : GameTest
 		Run("tap UI Root Clk_Start", "tap UI Root Clk_Stage1", "tap UI Root Clk_Normal", "tap UI Root Clk_Go", "tap Cartoon Clk_Next", "wait 2");
 		JumpTo(b => false);
 		string s = Run("wait 8", "screen " + End);
-		Assert.Contains("_timerLabel \"00:20\"", s);
+		Assert.Contains("_timerLabel \"00:24\"", s);
 		Assert.Contains("Icon [COIN]", s);
 		int coins = data.Coin;
 		Assert.Contains("\"Slime Forest 1-2\"", Run("tap " + End + " Clk_Next", "wait 2", "screen UI Root/_stageAction"));
@@ -81,34 +94,39 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void J25_CoinsTheChestsLetterAndTheAngelsHealAreTaken()
+	public void J25_CoinsTheChestAndTheAngelsHealAreTaken()
 	{
 		Play(1, 2);
 		JumpTo(b => b.name == "Coin");
 		Assert.Contains("_coin \"1\"", Hud);
 		JumpTo(b => b.name == "Chest");
-		Assert.Contains("A [fever_a]", Run("wait 2", "screen UI Root/Fever"));
+		Assert.True(At._chestTRS == null);
 		JumpTo(b => b._rightScript?.name == "Angel");
-		int hp = Zig.HP;
-		JumpTo(b => b.name == "Angel");
-		Assert.True(hp < Zig.MaxHP);
-		Assert.Equal(Math.Min(Zig.MaxHP, hp + 13), Zig.HP);
+		Zig.HP = 20;
+		Run(Info + "Clk_RIght", "wait 0.2");
+		Assert.Equal(20 + (int)(Zig.MaxHP * 0.3f), Zig.HP);
 	}
 
 	[Fact]
-	public void J26_TrapsAndFallsHurtThenTheTimeLimitEndsInDefeat()
+	public void J26_TrapsHurtWhenUpAndKillInTimeStagesThenTheTimeLimitEndsInDefeat()
 	{
 		Play(1, 1);
-		JumpTo(b => b.name == "Trap");
-		Assert.Contains("Damage_Player(Clone) \"4\"", Run("screen UI Root/Damages"));
+		JumpTo(b => b._leftScript?.name == "Trap");
 		int hp = Zig.HP;
-		Run("wait 0.5", Info + (At._leftScript == null ? "Clk_Left" : "Clk_RIght"), "wait 3");
-		Assert.Equal("Trap", At.name);
-		Assert.Equal(hp - 9, Zig.HP);
+		JumpTo(b => b.name == "Trap");
+		Assert.Equal(hp, Zig.HP);
+		Run("wait 2");
+		Assert.Equal(hp - 4, Zig.HP);
 
-		string s = Run("wait 60", "screen " + End);
+		string s = Run(Info + "Clk_Left", "wait 60", "screen " + End);
 		Assert.Contains("_messageSprite [defeat]", s);
 		Assert.DoesNotContain("Star", s);
+
+		Go(3, 5);
+		Run(Talk);
+		JumpTo(b => b.name == "Trap");
+		Assert.False(Ended);
+		Assert.Contains("_messageSprite [defeat]", Run("wait 5", "screen " + End));
 	}
 
 	[Fact]
@@ -183,7 +201,7 @@ public class PlayTests : GameTest
 		for (int i = 0; i < 30 && !Ended; i++)
 		{
 			if (shown("Tutorial Panel depth 1000(Clone)")) said += Run("screen Tutorial Panel depth 1000(Clone)/_textLabel", Talk, "wait 0.2");
-			else if (shown("UI Root/TutorialPlay/Potion") && !said.Contains("traps")) JumpTo(b => b.name == "Trap");
+			else if (shown("UI Root/TutorialPlay/Potion") && !said.Contains("traps")) { JumpTo(b => b.name == "Trap"); Run("wait 0.5"); }
 			else if (shown("UI Root/TutorialPlay/Potion")) Run(Info + "Clk_Potion", "wait 0.5");
 			else if (Next(At, Monster) == null) JumpTo(b => Next(b, Monster) != null);
 			else if (shown("UI Root/TutorialPlay/Shield") || shown("UI Root/TutorialPlay/Counter"))
