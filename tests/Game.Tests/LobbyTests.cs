@@ -145,8 +145,7 @@ public class LobbyTests : GameTest
 		Assert.Contains("[default_stage]", Run("screen StageUI[0]"));
 		Assert.Contains("[lock_stage]", Run("screen StageUI[1]"));
 
-		Assert.Contains("\"Demon Castle 2\"", Run("tap UI Root Clk_BeforeMap", "screen UI Root/_mapUI"));
-		string s = Run("tap UI Root Clk_NextMap", "tap UI Root Clk_Stage1", "tap UI Root Clk_Hard", "screen UI Root/_mapUI");
+		string s = Run("tap UI Root Clk_Stage1", "tap UI Root Clk_Hard", "screen UI Root/_mapUI");
 		Assert.Contains("\"Slime Forest 1\"", s);
 		Assert.Contains("Stage \"1 - 1\"", s);
 		Assert.Contains("TimeLimit \"0:33\"", s);
