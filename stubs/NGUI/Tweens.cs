@@ -4,8 +4,8 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Method { Linear, EaseIn, BounceIn }
+	public enum Style { Once, PingPong }
 
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
@@ -25,8 +25,7 @@ public abstract class UITweener : MonoBehaviour
 		if (!started) { started = true; wait = delay; }
 		if (wait > 0f) { wait -= dt; return; }
 		factor += duration > 0f ? dir * dt / duration : dir;
-		if (style == Style.Loop && factor > 1f) factor -= MathF.Floor(factor);
-		else if (style == Style.PingPong && (factor > 1f || factor < 0f))
+		if (style == Style.PingPong && (factor > 1f || factor < 0f))
 		{
 			factor = factor > 1f ? 2f - factor : -factor;
 			dir = -dir;
@@ -49,10 +48,7 @@ public abstract class UITweener : MonoBehaviour
 		switch (method)
 		{
 			case Method.EaseIn: t = 1f - MathF.Cos(t * MathF.PI / 2f); break;
-			case Method.EaseOut: t = MathF.Sin(t * MathF.PI / 2f); break;
-			case Method.EaseInOut: t -= MathF.Sin(t * 2f * MathF.PI) / (2f * MathF.PI); break;
 			case Method.BounceIn: t = Bounce(t); break;
-			case Method.BounceOut: t = 1f - Bounce(1f - t); break;
 		}
 		OnUpdate(t);
 	}
@@ -173,7 +169,7 @@ public class TweenAlpha : UITweener
 	}
 }
 
-// Tweens the colour of the object's widget, else of its SpriteRenderer.
+// Tweens the colour of the object's widget.
 public class TweenColor : UITweener
 {
 	public Color from = Color.white, to = Color.white;
@@ -183,16 +179,12 @@ public class TweenColor : UITweener
 		get
 		{
 			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) return w.color;
-			SpriteRenderer s = GetComponent<SpriteRenderer>();
-			return s != null ? s.color : Color.white;
+			return w != null ? w.color : Color.white;
 		}
 		set
 		{
 			UIWidget w = GetComponent<UIWidget>();
-			SpriteRenderer s = GetComponent<SpriteRenderer>();
 			if (w != null) w.color = value;
-			else if (s != null) s.color = value;
 		}
 	}
 

@@ -59,27 +59,16 @@ public class UIProgressBar : UIWidgetContainer
 
 public class UIGrid : UIWidgetContainer
 {
-	public enum Arrangement { Horizontal }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-
 	protected void Start() { Reposition(); }
 
-	// Active children in order, along the arrangement, wrapping after maxPerLine (0: one line).
+	// Active children in order along one line, NGUI's default cell of 200 apart.
 	public void Reposition()
 	{
 		int i = 0;
 		foreach (Transform t in transform)
 		{
 			if (!t.gameObject.activeSelf) continue;
-			int along = maxPerLine > 0 ? i % maxPerLine : i, across = maxPerLine > 0 ? i / maxPerLine : 0;
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * along, -cellHeight * across, z)
-				: new Vector3(cellWidth * across, -cellHeight * along, z);
+			t.localPosition = new Vector3(200f * i, 0f, t.localPosition.z);
 			i++;
 		}
 	}

@@ -41,7 +41,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject s, Dictionary<object, object> map)
 		{
-			var d = new GameObject(s.name, false) { tag = s.tag, layer = s.layer, active = s.active };
+			var d = new GameObject(s.name, false) { tag = s.tag, active = s.active };
 			map[s] = d;
 			map[s.tr] = d.tr;
 			d.tr.localPosition = s.tr.localPosition;

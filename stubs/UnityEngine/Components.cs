@@ -68,9 +68,8 @@ namespace UnityEngine
 		bool playing, paused;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying => playing && !paused && clip != null && (loop || Time.unscaledTime - playedAt < clip.length);
+		public bool isPlaying => playing && !paused && clip != null && Time.unscaledTime - playedAt < clip.length;
 		public void Play()
 		{
 			playing = true; paused = false; playedAt = Time.unscaledTime;
@@ -87,27 +86,19 @@ namespace UnityEngine
 		float playedAt;
 		bool playing;
 		public float duration { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying => playing && (loop || Time.time - playedAt < duration);
+		public bool isPlaying => playing && Time.time - playedAt < duration;
 		public void Play() { playing = true; playedAt = Time.time; }
 		public void Stop() => playing = false;
 		internal override void OnEngineEnable() { if (playOnAwake) Play(); }
 		internal override void OnEngineDisable() => Stop();
 	}
 
-	public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
-	public enum ForceMode2D { Force = 0 }
-
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
 		public bool isKinematic { get; set; }
-		public bool simulated { get; set; } = true;
-		public float gravityScale { get; set; } = 1f;
-		public float mass { get; set; } = 1f;
-		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-		public void AddForce(Vector2 force, ForceMode2D mode) { if (!isKinematic) velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
+		public void AddForce(Vector2 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
 	}
 
 	public class Rigidbody : Component
@@ -115,14 +106,7 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
-		public float mass { get; set; } = 1f;
-		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (isKinematic) return;
-			float k = mode == ForceMode.Force ? Time.fixedDeltaTime / mass : mode == ForceMode.Impulse ? 1f / mass : mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1f;
-			velocity += force * k;
-		}
+		public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
 	}
 
 	public class Collider : Component
@@ -137,7 +121,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 	}

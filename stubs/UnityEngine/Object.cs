@@ -49,7 +49,6 @@ namespace UnityEngine
 		internal Transform tr;
 		internal bool active = true, inScene, kept;
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }

@@ -31,7 +31,7 @@ namespace UnityEngine
 			return new Box { x0 = p.x - hx, y0 = p.y - hy, x1 = p.x + hx, y1 = p.y + hy };
 		}
 
-		static bool Dynamic(Rigidbody2D r) => r != null && !r.isKinematic && r.simulated;
+		static bool Dynamic(Rigidbody2D r) => r != null && !r.isKinematic;
 
 		internal static void Step()
 		{
@@ -45,7 +45,7 @@ namespace UnityEngine
 					if (c is Rigidbody2D r && Dynamic(r))
 					{
 						before[r] = r.transform.position.y;
-						r.velocity += Physics2D.gravity * r.gravityScale * dt;
+						r.velocity += Physics2D.gravity * dt;
 						r.transform.position += (Vector3)(r.velocity * dt);
 					}
 					else if (c is Rigidbody b && !b.isKinematic)
@@ -66,23 +66,12 @@ namespace UnityEngine
 					Box ba = BoxOf(a), bb = BoxOf(b);
 					const float eps = 0.001f;
 					if (ba.x0 > bb.x1 + eps || bb.x0 > ba.x1 + eps || ba.y0 > bb.y1 + eps || bb.y0 > ba.y1 + eps) continue;
-					if (!a.isTrigger && !b.isTrigger)
-					{
-						Land(ra, rb, ba, bb, before);
-						Land(rb, ra, bb, ba, before);
-					}
+					Land(ra, rb, ba, bb, before);
+					Land(rb, ra, bb, ba, before);
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
-					if (a.isTrigger || b.isTrigger)
-					{
-						Engine.SendMessage(a.gameObject, "OnTriggerEnter2D", b, true, SendMessageOptions.DontRequireReceiver);
-						Engine.SendMessage(b.gameObject, "OnTriggerEnter2D", a, true, SendMessageOptions.DontRequireReceiver);
-					}
-					else
-					{
-						Engine.SendMessage(a.gameObject, "OnCollisionEnter2D", new Collision2D(), true, SendMessageOptions.DontRequireReceiver);
-						Engine.SendMessage(b.gameObject, "OnCollisionEnter2D", new Collision2D(), true, SendMessageOptions.DontRequireReceiver);
-					}
+					Engine.SendMessage(a.gameObject, "OnCollisionEnter2D", new Collision2D(), true, SendMessageOptions.DontRequireReceiver);
+					Engine.SendMessage(b.gameObject, "OnCollisionEnter2D", new Collision2D(), true, SendMessageOptions.DontRequireReceiver);
 				}
 			touching.Clear();
 			touching.UnionWith(now);

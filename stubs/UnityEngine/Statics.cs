@@ -117,14 +117,10 @@ namespace UnityEngine
 		public static DeviceOrientation deviceOrientation => DeviceOrientation.Portrait;
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaClass
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		public AndroidJavaClass(string className) { }
 		public T CallStatic<T>(string methodName, params object[] args) => default;
-	}
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className) { }
 	}
 
 	public class YieldInstruction { }

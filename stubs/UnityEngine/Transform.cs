@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { Self = 1 }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -78,8 +76,7 @@ namespace UnityEngine
 		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 		public Vector3 localEulerAngles { set => localRotation = Quaternion.Euler(value); }
 
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.Self ? rotation * translation : translation;
+		public void Translate(Vector3 translation) => position += rotation * translation;
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 	}
 }
