@@ -66,8 +66,6 @@ public abstract class ZKCSVReader : MonoBehaviour
             {
                 if (c != '"')
                     sb.Append(c);
-                else if (i + 1 < line.Length && line[i + 1] == '"')
-                    sb.Append(line[++i]);
                 else
                     quoted = false;
             }
