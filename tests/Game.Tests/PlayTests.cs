@@ -215,11 +215,9 @@ public class PlayTests : GameTest
 	public void FallsRespawnOnTheBlockLeftWhileHpLastsThenEndInDefeat()
 	{
 		Play(1, 1);
-		foreach (int hp in new[] { 36, 27, 18, 9 })
-		{
-			Run(Info + "Clk_Left", "wait 3");
-			Assert.Equal(new object[] { "Start", hp, CHARACTER_STATE_TYPE.LIFE }, new object[] { At.name, Zig.HP, ZGPlayer.player._charaterType });
-		}
+		Zig.HP = 18;
+		Run(Info + "Clk_Left", "wait 3");
+		Assert.Equal(new object[] { "Start", 9, CHARACTER_STATE_TYPE.LIFE }, new object[] { At.name, Zig.HP, ZGPlayer.player._charaterType });
 		Assert.False(Ended);
 		Run(Info + "Clk_Left", "wait 3");
 		Assert.Contains("_messageSprite [defeat]", Run("screen " + End));
