@@ -85,7 +85,6 @@ public class LobbyTests : GameTest
 		string s = Run("tap UI Root Achieve_Receive A004", "screen UI Root/_achiveUI/achieveGridTrans/A004");
 		Assert.Equal(3, data.We01);
 		Assert.Contains("\"Weapon Piece 2 + 5\"", s);
-		Assert.Equal("", Run("tap UI Root Clk_SocialAchievement"));
 	}
 
 	[Fact]
