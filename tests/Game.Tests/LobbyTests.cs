@@ -10,7 +10,7 @@ public class LobbyTests : GameTest
 	public void UpgradeEnchantsWithCoinsAndEvolvesWithGemsAtTen()
 	{
 		Lobby();
-		data.Coin = 3250;
+		data.Coin = 2750;
 		Run("tap UI Root Clk_Upgrade");
 		Run(Enumerable.Repeat("tap UI Root Clk_EnchantWeapon", 10).ToArray());
 		Assert.Contains("\"+10 Wooden Sword\"", Run("screen UI Root/_upgradeUI/sword"));
