@@ -119,6 +119,7 @@ public class KZTutorialLobby : MonoBehaviour
         ObjActive(9);
         PlayerPrefs.SetString("TUTORIAL_PLAY", "Y");
         KZTutorialLobby.isTutorial = false;
+        isEnchant = false;
         KZPlayerData.GetInstance().Save();
     }
 }

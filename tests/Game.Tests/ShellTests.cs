@@ -130,6 +130,10 @@ public class ShellTests : GameTest
 		TalkThrough();
 		Assert.Contains("    Step9", Run("screen UI Root"));
 		Assert.Equal("Y", PlayerPrefs.GetString("TUTORIAL_PLAY"));
+
+		// the tutorial's enchant took its 50 coins; the next one costs 100 and is no longer held back
+		data.Coin = 100;
+		Assert.Contains("\"+2 Wooden Sword\"", Run("tap UI Root Clk_Upgrade", "tap UI Root Clk_EnchantWeapon", "screen UI Root/_upgradeUI/sword"));
 	}
 
 	[Fact]
