@@ -81,6 +81,8 @@ public class LobbyTests : GameTest
 		data.Coin = 100;
 		Run("tap UI Root Clk_Upgrade", "tap UI Root Clk_EnchantWeapon", "tap UI Root Clk_Lobby", "tap UI Root Clk_Achievement");
 		Assert.Contains("[button_yellow1]", Run("screen UI Root/_achiveUI/achieveGridTrans/A004"));
+		Assert.Contains("AchieveDesc \"Achievements: 1 cleared\"", Run("screen Popup UI(Clone)/AchPopUpTrs"));
+		Assert.DoesNotContain("AchieveTrs", Run("wait 4", "screen Popup UI(Clone)/AchPopUpTrs"));
 
 		string s = Run("tap UI Root Achieve_Receive A004", "screen UI Root/_achiveUI/achieveGridTrans/A004");
 		Assert.Equal(3, data.We01);
