@@ -83,6 +83,10 @@ public class LobbyTests : GameTest
 		Assert.Contains("[button_yellow1]", Run("screen UI Root/_achiveUI/achieveGridTrans/A004"));
 		Assert.Contains("AchieveDesc \"Achievements: 1 cleared\"", Run("screen Popup UI(Clone)/AchPopUpTrs"));
 		Assert.DoesNotContain("AchieveTrs", Run("wait 4", "screen Popup UI(Clone)/AchPopUpTrs"));
+		data.PlayerCharacter.GetAchieve("A007").Count = 1;
+		Assert.Contains("RewordLabel \"Zero Piece + 3\"", Run("tap UI Root Clk_Achievement", "screen UI Root/_achiveUI/achieveGridTrans/A007"));
+		Run("tap UI Root Achieve_Receive A007");
+		Assert.Equal(3, data.Zero);
 
 		string s = Run("tap UI Root Achieve_Receive A004", "screen UI Root/_achiveUI/achieveGridTrans/A004");
 		Assert.Equal(3, data.We01);
