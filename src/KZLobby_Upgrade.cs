@@ -403,7 +403,7 @@ public class KZLobby_Upgrade : KZLobby_Base
             skUIValue.gameObject.SetActive(true);
 
             skUI.text = ZGLocalize.Text("ID_" + skill);
-            skUIValue.text = (value * 100).ToString();
+            skUIValue.text = (value * 100).ToString("G7");
         }
     }
 

@@ -31,6 +31,7 @@ public class LobbyTests : GameTest
 		Assert.Contains("\"Purchase complete!\"", s);
 		Assert.Contains("ChangLabel \"Equip\"", s);
 		Assert.Contains("coin \"0\"", s);
+		Assert.Contains("Skill1Value \"30\"", s); // T004's 0.3
 
 		s = Run("tap UI Root PopUpMessageClose", "tap UI Root Inven_ButtonCheck T001", "screen UI Root");
 		Assert.DoesNotContain("inventoryGridTrans", s);
