@@ -36,6 +36,8 @@ public class LobbyTests : GameTest
 		s = Run("tap UI Root PopUpMessageClose", "tap UI Root Inven_ButtonCheck T001", "screen UI Root");
 		Assert.DoesNotContain("inventoryGridTrans", s);
 		Assert.Contains("\"Lucky Coin\"", s);
+		Assert.DoesNotContain("Lock_BG", s);
+		Assert.DoesNotContain("Price \"0\"", s); // an artifact has no enchant price
 		Assert.Equal("T001", data.PlayerCharacter.GetItem(enumKZItemType.ARTIFACT1).Code);
 	}
 
