@@ -8,6 +8,7 @@ public class KZUIEffect : MonoBehaviour
     List<GameObject> _effectList = new List<GameObject>();
     GameObject _freeCoin;
     GameObject _missionClear;
+    GameObject _stageLevelSelected;
 
     void Awake()
     {
@@ -46,7 +47,7 @@ public class KZUIEffect : MonoBehaviour
     public void Evolution(Transform target)          { Play("Effect_Evolution", target); }
     public void ItemUnLock(Transform target)         { Play("Effect_ItemUnLock", target); }
     public void StageUnLock(Transform target)        { Play("Effect_StageUnLock", target); }
-    public void StageLevelSelected(Transform target) { Play("Effect_StageLevelSelected", target); }
+    public void StageLevelSelected(Transform target) { _stageLevelSelected = Toggle(_stageLevelSelected, "Effect_StageLevelSelected", target, true); }
 
     public void FreeCoinTime(Transform target, bool on)
     {
