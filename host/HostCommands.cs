@@ -11,9 +11,7 @@ using UnityEngine;
 public static class HostCommands
 {
 	static readonly StringBuilder printed = new StringBuilder();
-	static bool quit;
-
-	public static bool Done => quit || Driver.QuitRequested;
+	public static bool Done => Driver.QuitRequested;
 
 	public static string Start(string dataFolder, int seed)
 	{
@@ -22,7 +20,6 @@ public static class HostCommands
 		Driver.Reset(dataFolder, seed);
 		Driver.Output = Print;
 		Driver.SceneBuilder = BuildScene;
-		quit = false;
 		printed.Clear();
 		Driver.LoadScene("Boot");
 		return Take();
@@ -43,7 +40,7 @@ public static class HostCommands
 				else if (Find(rest) is GameObject go) Show(go.transform, 0);
 				else Print("no object " + rest);
 				break;
-			case "quit": quit = true; break;
+			case "quit": Application.Quit(); break; // as the app quits: OnApplicationQuit first
 			default: Print("unknown command " + w[0] + " (wait, tap, key, screen, quit)"); break;
 		}
 		return Take();

@@ -124,6 +124,8 @@ public class LobbyTests : GameTest
 		string s = Run("tap UI Root Clk_FreeCoin", "wait 1", "screen UI Root");
 		Assert.Contains("coin \"200\"", s);
 		Assert.Contains("freeCoinTime \"29:59\"", s);
+		Run("quit");
+		Assert.Equal(1799f, PlayerPrefs.GetFloat("FreeCoinTime", 0f));
 	}
 
 	[Fact]
