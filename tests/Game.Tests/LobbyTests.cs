@@ -10,7 +10,7 @@ public class LobbyTests : GameTest
 	public void UpgradeEnchantsWithCoinsAndEvolvesWithGemsAtTen()
 	{
 		Lobby();
-		data.Coin = 3250;
+		data.Coin = 2750;
 		Run("tap UI Root Clk_Upgrade");
 		Run(Enumerable.Repeat("tap UI Root Clk_EnchantWeapon", 10).ToArray());
 		Assert.Contains("\"+10 Wooden Sword\"", Run("screen UI Root/_upgradeUI/sword"));
@@ -31,10 +31,13 @@ public class LobbyTests : GameTest
 		Assert.Contains("\"Purchase complete!\"", s);
 		Assert.Contains("ChangLabel \"Equip\"", s);
 		Assert.Contains("coin \"0\"", s);
+		Assert.Contains("Skill1Value \"30\"", s); // T004's 0.3
 
 		s = Run("tap UI Root PopUpMessageClose", "tap UI Root Inven_ButtonCheck T001", "screen UI Root");
 		Assert.DoesNotContain("inventoryGridTrans", s);
 		Assert.Contains("\"Lucky Coin\"", s);
+		Assert.DoesNotContain("Lock_BG", s);
+		Assert.DoesNotContain("Price \"0\"", s); // an artifact has no enchant price
 		Assert.Equal("T001", data.PlayerCharacter.GetItem(enumKZItemType.ARTIFACT1).Code);
 	}
 
@@ -81,6 +84,12 @@ public class LobbyTests : GameTest
 		data.Coin = 100;
 		Run("tap UI Root Clk_Upgrade", "tap UI Root Clk_EnchantWeapon", "tap UI Root Clk_Lobby", "tap UI Root Clk_Achievement");
 		Assert.Contains("[button_yellow1]", Run("screen UI Root/_achiveUI/achieveGridTrans/A004"));
+		Assert.Contains("AchieveDesc \"Achievements: 1 cleared\"", Run("screen Popup UI(Clone)/AchPopUpTrs"));
+		Assert.DoesNotContain("AchieveTrs", Run("wait 4", "screen Popup UI(Clone)/AchPopUpTrs"));
+		data.PlayerCharacter.GetAchieve("A007").Count = 1;
+		Assert.Contains("RewordLabel \"Zero Piece + 3\"", Run("tap UI Root Clk_Achievement", "screen UI Root/_achiveUI/achieveGridTrans/A007"));
+		Run("tap UI Root Achieve_Receive A007");
+		Assert.Equal(3, data.Zero);
 
 		string s = Run("tap UI Root Achieve_Receive A004", "screen UI Root/_achiveUI/achieveGridTrans/A004");
 		Assert.Equal(3, data.We01);
@@ -114,6 +123,8 @@ public class LobbyTests : GameTest
 		string s = Run("tap UI Root Clk_FreeCoin", "wait 1", "screen UI Root");
 		Assert.Contains("coin \"200\"", s);
 		Assert.Contains("freeCoinTime \"29:59\"", s);
+		Run("quit");
+		Assert.Equal(1799f, PlayerPrefs.GetFloat("FreeCoinTime", 0f));
 	}
 
 	[Fact]
