@@ -48,7 +48,8 @@ public class PlayTests : GameTest
 		for (int i = 0; i < 80 && !Ended && (At == null || ZGPlayer.player._isJump || !to(At)); i++)
 		{
 			bool left = At != null && (Leads(At._leftScript, to) || !Leads(At._rightScript, to) && Leads(At._leftScript, Goal));
-			if ((left ? At._leftScript : At._rightScript)?.GetComponentInChildren<ZGTrap>() is ZGTrap trap)
+			ZGBlock next = At == null ? null : left ? At._leftScript : At._rightScript;
+			if (next?.GetComponentInChildren<ZGTrap>() is ZGTrap trap)
 			{
 				for (int k = 0; k < 30 && !Up(trap); k++) Run("wait 0.1");
 				for (int k = 0; k < 30 && Up(trap); k++) Run("wait 0.1");
