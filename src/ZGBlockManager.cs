@@ -50,10 +50,11 @@ public static class ZGBlockManager
 		return pattern;
 	}
 
-	// 보스가 옮겨 가는 "Boss" 블록이 있는 패턴
+	// 보스가 옮겨 가는 "Boss" 블록이 있는 패턴, 마지막 보스는 카운트다운 안에 닿는 제 패턴 (Pattern_BossRun<CODE>)
 	public static ZGBlockPattern MakeBossPattern(ZGBlock block, int map)
 	{
-		return Link(block, "Pattern_BossRun", true);
+		string boss = ZGDataContainer.GetMonsterBoss(map + 1, 10).CODE;
+		return Link(block, boss == "M055" ? "Pattern_BossRun" + boss : "Pattern_BossRun", true);
 	}
 
 	public static bool EqualEndPattern(ZGBlockPattern pattern)

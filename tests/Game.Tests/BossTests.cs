@@ -160,9 +160,14 @@ public class BossTests : GameTest
 		Run("wait 5");
 		Assert.Equal(0, standing());
 		Assert.Contains("\"5\"", Run("screen UI Root/BossCountDown"));
+		// with time left it stands on its run's Boss block, where a player can reach it
+		Assert.Equal("Boss", Boss.transform.parent.name);
+		Vector3 at = Boss.transform.position;
+		Run("wait 0.5");
+		Assert.Equal(at, Boss.transform.position);
 
 		Assert.False(Shown("UI Root/FailCutIn/_tex"));
-		Run("wait 5.5");
+		Run("wait 5");
 		Assert.True(Shown("UI Root/FailCutIn/_tex"));
 		Assert.Equal(0f, Time.timeScale);
 		Run("wait 6");
