@@ -21,7 +21,7 @@ public class KZPotionProcess
 	{ 
 		get{
 			int count = 0;
-			count = _position.Value;
+			if (_position != null) count = _position.Value;
 			return (_checkTime <= 0.0f && count > 0);
 		}
 	}

@@ -18,8 +18,14 @@ public static class FileIOGameData<T> where T : class
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(path, FileMode.Open);
-            t = (T)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                t = (T)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
 

@@ -10,6 +10,8 @@ public class KZActionStageClass
 
     public bool IsActionEnd;
 
+    IEnumerator _action, _positionUpdate;
+
     public void Init(MonoBehaviour mono)
     {
         string locString = string.Format("ID_MAP_NAME{0}", KZPlayerData.GetInstance().PlayerCharacter.CurrentMap);
@@ -24,10 +26,10 @@ public class KZActionStageClass
 
         IsActionEnd = false;
 
-        mono.StopCoroutine(Action());
-        mono.StopCoroutine(PositionUpdateCoroutine());
-        mono.StartCoroutine(Action());
-        mono.StartCoroutine(PositionUpdateCoroutine());
+        mono.StopCoroutine(_action);
+        mono.StopCoroutine(_positionUpdate);
+        mono.StartCoroutine(_action = Action());
+        mono.StartCoroutine(_positionUpdate = PositionUpdateCoroutine());
     }
 
     IEnumerator Action()

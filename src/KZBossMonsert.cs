@@ -321,7 +321,7 @@ public class KZBossMonster : ZGMonster
 		float waitforseconds = 2;
 		while (waitforseconds > 0) {
 			waitforseconds -= Time.deltaTime;
-			_thisTRS.position = this._thisTRS.position - dir * Time.deltaTime * this._backSpd;
+			_thisTRS.position = this._thisTRS.position - dir * Time.deltaTime * this._backSpd / 2;
 			yield return 0;
 		}
 		_thisTRS.position = targetPos;
@@ -559,7 +559,7 @@ public class KZBossMonster : ZGMonster
     }
 	IEnumerator GolemBackMoveCheckedCoroutine()
 	{
-		while (this._hitBlock.gameObject.activeSelf) {
+		while (this._hitBlock != null && this._hitBlock.gameObject.activeSelf) {
 			yield return 0;
 		}
 		GolemMove ();
@@ -582,10 +582,10 @@ public class KZBossMonster : ZGMonster
         {
             changeBlock = block._left != null ? block._leftScript : block._rightScript;
         }
-        float dis = changeBlock._thisTRS.position.x * changeBlock._thisTRS.position.x - this._thisTRS.position.x * this._thisTRS.position.x;
+        float dis = Mathf.Abs(changeBlock._thisTRS.position.x - this._thisTRS.position.x);
 		while (dis > 0.1f) {
 			_thisTRS.Translate(Vector3.left*Time.deltaTime*0.2f);
-			dis = changeBlock._thisTRS.position.x * changeBlock._thisTRS.position.x - this._thisTRS.position.x * this._thisTRS.position.x;
+			dis = Mathf.Abs(changeBlock._thisTRS.position.x - this._thisTRS.position.x);
 			yield return 0;
 		}
 	}
@@ -610,7 +610,7 @@ public class KZBossMonster : ZGMonster
         {
             if (_hitCnt >= _golemHitCount)
             {
-                _golemHitCount = _hitCnt + _golemHitCount + UnityEngine.Random.Range(0, 3);
+                _golemHitCount = _hitCnt + 13 + UnityEngine.Random.Range(0, 3);
                 GolemMove();
             }
 

@@ -29,6 +29,7 @@ public class KZCartoonList : MonoBehaviour {
     public void Open_CartoonList()
     {
         _cartoonList = null;
+        cartoonType = string.Empty;
         
         _cartoonList = ZGDataContainer.GetCartoonData();
 

@@ -72,7 +72,7 @@ public class KZEatMode : MonoBehaviour {
 	public virtual void Clk_EatMode()
 	{
 		_eatTouchCount--;
-		if( _eatTouchCount < 0 )
+		if( _eatTouchCount <= 0 )
 		{
             gameObject.SetActive(false);
             if (_linkBoss != null)

@@ -19,7 +19,7 @@ public static class KZEscapeClass
 	
 	public static System.Action Pop(System.Action close)
 	{
-		if( !_actionStack.Contains(close) )
+		if( _actionStack.Contains(close) )
 			return _actionStack.Pop();
 		
 		return null;

@@ -85,6 +85,10 @@ public class KZExcelLoader_BossSKill : ZKCSVReader
             {
                 item.PlayType = KZExcelLoader_BossSKillData.PLAY_TYPE.HitCount;
             }
+            else if (KZExcelLoader_BossSKillData.PLAY_TYPE.ViewOut.ToString().Equals(playType))
+            {
+                item.PlayType = KZExcelLoader_BossSKillData.PLAY_TYPE.ViewOut;
+            }
 
 
             item.PlayPercent = (float)double.Parse(data[i]["PlayPercent"].ToString());

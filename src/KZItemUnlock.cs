@@ -132,7 +132,7 @@ public class KZItemUnlock : MonoBehaviour
             {
                 if(_character.WeaponList[i].DBData.REQUIRE_STAR > 0)
                 {
-                    if(totalStar > _character.WeaponList[i].Require_Star && _character.WeaponList[i].isUnlock == false)
+                    if(totalStar >= _character.WeaponList[i].Require_Star && _character.WeaponList[i].isUnlock == false)
                     {
                         _character.WeaponList[i].isUnlock = true;
                         _noti = true;
@@ -149,7 +149,7 @@ public class KZItemUnlock : MonoBehaviour
             {
                 if (_character._helmetList[i].DBData.REQUIRE_STAR > 0)
                 {
-                    if(totalStar > _character._helmetList[i].Require_Star && _character._helmetList[i].isUnlock == false)
+                    if(totalStar >= _character._helmetList[i].Require_Star && _character._helmetList[i].isUnlock == false)
                     {
                         _character._helmetList[i].isUnlock = true;
                         _noti = true;
@@ -166,7 +166,7 @@ public class KZItemUnlock : MonoBehaviour
             {
                 if (_character._armorList[i].DBData.REQUIRE_STAR > 0)
                 {
-                    if (totalStar > _character._armorList[i].Require_Star && _character._armorList[i].isUnlock == false)
+                    if (totalStar >= _character._armorList[i].Require_Star && _character._armorList[i].isUnlock == false)
                     {
                         _character._armorList[i].isUnlock = true;
                         _noti = true;
@@ -183,7 +183,7 @@ public class KZItemUnlock : MonoBehaviour
             {
                 if (_character._artifactList[i].DBData.REQUIRE_STAR > 0)
                 {
-                    if (totalStar > _character._artifactList[i].Require_Star && _character._artifactList[i].isUnlock == false)
+                    if (totalStar >= _character._artifactList[i].Require_Star && _character._artifactList[i].isUnlock == false)
                     {
                         _character._artifactList[i].isUnlock = true;
                         _noti = true;

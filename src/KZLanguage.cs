@@ -61,7 +61,7 @@ public class KZLanguage : MonoBehaviour
                 this.SelectedLanguage(SystemLanguage.Korean);
                 break;
             case "TPE":
-                this.SelectedLanguage(SystemLanguage.Thai);
+                this.SelectedLanguage(SystemLanguage.ChineseTraditional);
                 break;
             case "JPN":
                 this.SelectedLanguage(SystemLanguage.Japanese);
@@ -70,7 +70,7 @@ public class KZLanguage : MonoBehaviour
                 this.SelectedLanguage(SystemLanguage.English);
                 break;
             default:
-                this.SelectedLanguage(SystemLanguage.Thai);
+                this.SelectedLanguage(SystemLanguage.ChineseTraditional);
                 break;
         }
     }
@@ -82,7 +82,7 @@ public class KZLanguage : MonoBehaviour
 		case SystemLanguage.Korean:
 			this.selectedLan = "KOR";
 			break;
-		case SystemLanguage.Thai:
+		case SystemLanguage.ChineseTraditional:
 			this.selectedLan = "TPE";
 			break;
 		case SystemLanguage.Japanese:

@@ -49,9 +49,9 @@ public class KZLastMapMonster : MonoBehaviour
 		while(isAttackWait && _bossMonster != null)
 		{
 			Vector3 pos;
-			pos.x = _bossMonster._thisTRS.position.x * _bossMonster._thisTRS.position.x - _thisTRS.position.x * _thisTRS.position.x;
-			pos.y = _bossMonster._thisTRS.position.y * _bossMonster._thisTRS.position.y - _thisTRS.position.y * _thisTRS.position.y;
-			pos.z = _bossMonster._thisTRS.position.z * _bossMonster._thisTRS.position.z - _thisTRS.position.z * _thisTRS.position.z;
+			pos.x = (_bossMonster._thisTRS.position.x - _thisTRS.position.x) * (_bossMonster._thisTRS.position.x - _thisTRS.position.x);
+			pos.y = (_bossMonster._thisTRS.position.y - _thisTRS.position.y) * (_bossMonster._thisTRS.position.y - _thisTRS.position.y);
+			pos.z = (_bossMonster._thisTRS.position.z - _thisTRS.position.z) * (_bossMonster._thisTRS.position.z - _thisTRS.position.z);
 
 			if(Mathf.Abs(pos.x + pos.y + pos.z) < 1f)
 			{

@@ -1348,7 +1348,7 @@ public class KZLobby : MonoBehaviour
 		int temp = _character.CurrentMap - 1;
 		if( temp < 1)
 		{
-			temp = 10;
+			temp = 22;
 		}
 		
 		if( temp != 0 && temp % 2 == 0)

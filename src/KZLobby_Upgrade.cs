@@ -134,7 +134,7 @@ public class KZLobby_Upgrade : KZLobby_Base
             maxGradeCount = DBData.MAX_GRADE;
             grade = itemData.CurrentGrade;
 
-            grade = maxGradeCount;
+            grade = Mathf.Min(grade, maxGradeCount);
 
             for (int i = 0; i < itemUI.GradeStar.Length; i++)
             {

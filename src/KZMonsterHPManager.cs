@@ -172,7 +172,7 @@ public class ZGMonsterHpGauge : MonoBehaviour
 				{
 					_thisTRS.GetChild(i).gameObject.SetActive(isOn);
 				}
-				_childOff = true;
+				_childOff = !isOn;
 			}
 		}	
 		
@@ -357,6 +357,7 @@ public class ZGMonsterHpGauge : MonoBehaviour
 				{
 					cached.localPosition = new Vector3((-0.5f * totalHor * hpSprtie.width) + (hor * hpSprtie.width), vertical * hpSprtie.height);
 					hpSprtie.fillAmount = (float)hpRestValue;
+					hpSprtie.color = _largeColor;
 					_hpSprite.Add(hpSprtie);
 				}
 			}}

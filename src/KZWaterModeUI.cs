@@ -49,7 +49,7 @@ public class KZWaterModeUI : KZEatMode
 		_eatTouchCount--;
 
 		
-		if(_eatTouchCount < 0)
+		if(_eatTouchCount <= 0)
 		{
 			gameObject.SetActive(false);
 			_waterDrop.Bomb();

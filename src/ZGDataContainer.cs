@@ -306,7 +306,11 @@ public static class ZGDataContainer
     public static Sprite GetSprite(string name)
     {
         if (_spriteLoad._spriteList.Find(sprite => sprite.name == name) == null)
-            _spriteLoad._spriteList.Add(Resources.Load("Sprites/" + name) as Sprite);
+        {
+            Sprite sprite = Resources.Load("Sprites/" + name) as Sprite;
+            if (sprite != null)
+                _spriteLoad._spriteList.Add(sprite);
+        }
 
         return _spriteLoad.GetSprite(name);
     }

@@ -32,7 +32,7 @@ public static class ZGLocalize
         switch (MyLanguge)
         {
             case SystemLanguage.Korean: return "KOR";
-            case SystemLanguage.Thai: return "TPE";
+            case SystemLanguage.ChineseTraditional: return "TPE";
             case SystemLanguage.Japanese: return "JPN";
             default: return "USA";
         }

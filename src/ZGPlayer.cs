@@ -513,7 +513,7 @@ public class ZGPlayer : ZGCharacter
 			break;
 
 		case CHARACTER_STATE_TYPE.PUSH_DIE :
-			ZGSoundMgr.PlaySound("s345pring");
+			ZGSoundMgr.PlaySound("spring");
 			_stateUpdate = PushDieUpdate;
 			_animator.SetInteger ("Change",0);
 			_animator.speed = 0f;

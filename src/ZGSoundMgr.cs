@@ -5,6 +5,7 @@ using System.Collections.Generic;
 public class ZGSoundMgr : MonoBehaviour {
 
     public AudioSource _bgmAudioSource;
+    float _bgmVolume = 1.0f;
     public int _bgmMaxStage = 12;
 
     
@@ -347,6 +348,7 @@ public class ZGSoundMgr : MonoBehaviour {
     }
     public void AllStopBgm()
     {
+        _bgmVolume = _bgmAudioSource.volume;
         _bgmAudioSource.Pause();
     }
     public void ResumeEffect()
@@ -362,6 +364,6 @@ public class ZGSoundMgr : MonoBehaviour {
     public void ResumeBgm()
     {
         _bgmAudioSource.Play();
-        _bgmAudioSource.volume = 1.0f;
+        _bgmAudioSource.volume = _bgmVolume;
     }
 }

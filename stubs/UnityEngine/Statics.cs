@@ -80,7 +80,7 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { Android = 11 }
-	public enum SystemLanguage { English = 10, Japanese = 22, Korean = 23, Thai = 36 }
+	public enum SystemLanguage { English = 10, Japanese = 22, Korean = 23, Thai = 36, ChineseTraditional = 41 }
 
 	public static class Application
 	{

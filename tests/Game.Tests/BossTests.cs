@@ -84,7 +84,7 @@ public class BossTests : GameTest
 		Assert.Equal(0f, player._bodySprite.color.a);
 		Assert.True(data.PlayerCharacter.HP < hp);
 
-		Run(Enumerable.Repeat("tap EatModeUI(Clone) Clk_EatMode", 30).ToArray());
+		Run(Enumerable.Repeat("tap EatModeUI(Clone) Clk_EatMode", 29).ToArray());
 		Assert.True(Shown("EatModeUI(Clone)"));
 		Run("tap EatModeUI(Clone) Clk_EatMode", "wait 1");
 		Assert.False(Shown("EatModeUI(Clone)"));
@@ -131,6 +131,23 @@ public class BossTests : GameTest
 		PlayUntil(() => Boss._monsterData.HP < bossHP);
 	}
 
+	// the iron golem steps back one block each time 13 to 15 more hits have come
+	[Fact]
+	public void IronGolemStepsBackAfterEveryThirteenToFifteenHits()
+	{
+		StartStage10(11, 15);
+		PlayUntil(() => Boss != null);
+		Transform block = Boss.transform.parent;
+		int steps = 0;
+		for (int i = 0; i < 45; i++)
+		{
+			Boss.gameObject.SendMessage("Hit", 1); // as the player's bump sends it
+			Run("wait 0.5");
+			if (Boss.transform.parent != block) { block = Boss.transform.parent; steps++; }
+		}
+		Assert.Equal(3, steps);
+	}
+
 	[Fact]
 	public void NagaQueensWaterDropHoldsThePlayerUntilTappedFree()
 	{
@@ -139,7 +156,7 @@ public class BossTests : GameTest
 
 		Assert.True(ZGPlayer.player._isAction);
 		Assert.NotNull(HostCommands.Find("NagaQueen_Waterdrop(Clone)"));
-		for (int i = 0; i < 31; i++)
+		for (int i = 0; i < 30; i++)
 			Run("tap WaterModeUI(Clone) Clk_EatMode", "wait 0.1");
 		Run("wait 1");
 		Assert.False(Shown("WaterModeUI(Clone)"));

@@ -8,7 +8,7 @@ public class DataTests : GameTest
 	{
 		try
 		{
-			ZGLocalize.MyLanguge = SystemLanguage.Thai;
+			ZGLocalize.MyLanguge = SystemLanguage.ChineseTraditional;
 			Assert.Equal("OK", ZGLocalize.Text("ID_OK"));
 		}
 		finally

@@ -20,6 +20,7 @@ public class LobbyTests : GameTest
 		Assert.Contains("\"+0 Wooden Sword\"", s);
 		Assert.Contains("jem \"295\"", s);
 		Assert.Equal(2, data.PlayerCharacter.GetItem(enumKZItemType.WEAPON).CurrentGrade);
+		Assert.Contains("GradeStar[2] [stage_star2]", Run("screen UI Root/_upgradeUI/sword")); // two of three stars
 	}
 
 	[Fact]
