@@ -14,23 +14,23 @@ public class KZPotionProcess
 	public TweenScale _tweenScale;
 
 	private float _checkTime = 0.0f; 
-	private KZSvItem _position = null;
+	private KZSvItem _potion = null;
 
 	bool IsUse
 	{ 
 		get{
 			int count = 0;
-			if (_position != null) count = _position.Value;
+			if (_potion != null) count = _potion.Value;
 			return (_checkTime <= 0.0f && count > 0);
 		}
 	}
 
-	public void Init(KZSvItem position)
+	public void Init(KZSvItem potion)
 	{
-		_position = position;
-		if(_position != null)
+		_potion = potion;
+		if(_potion != null)
 		{
-			_countLabel.text = _position.Value.ToString();
+			_countLabel.text = _potion.Value.ToString();
 		}
 	}
 
@@ -88,13 +88,13 @@ public class KZPotionProcess
 
 		if(IsUse)
 		{			
-			if(PlayerCharacter != null &&  _position != null)
+			if(PlayerCharacter != null &&  _potion != null)
 			{
-				_position.Value--;				 
-				_countLabel.text = _position.Value.ToString ();
+				_potion.Value--;				 
+				_countLabel.text = _potion.Value.ToString ();
 
 				float recorveHP = PlayerCharacter.MaxHP * KZPlayerData.GetInstance().PlayerCharacter.PotionPercent();
-				ZGPlayer.player.RecorveryHP(recorveHP);
+				ZGPlayer.player.RecoverHP(recorveHP);
 				
 				_checkTime = constDelay;
 				PlayerQuestInGameCheckedClass.USE_POTION();
@@ -137,7 +137,7 @@ public class KZHourglassProcess
 	TweenRotation[] _tweenRotation = new TweenRotation[2];
 	TweenAlpha[] _tweenAlphaSprite = new TweenAlpha[3]; 
 
-	float		_checekTime = 0.0f;
+	float		_remainTime = 0.0f;
 	float		_maxTime = 0.0f;
 	float 		_threeStarTime = 0.0f;
 	float 		_twoStarTime = 0.0f;
@@ -173,7 +173,7 @@ public class KZHourglassProcess
 		_oneStarTime = _twoStarTime + _threeStarTime * 0.5f * 0.5f;
 
 
-		_checekTime = 0;
+		_remainTime = 0;
 		_upGrit.fillAmount = 1.0f;
 		_downGrit.fillAmount = 0.0f;
 		_starCount = 3;
@@ -297,27 +297,27 @@ public class KZHourglassProcess
 		if(_character == null)
 			return;
 
-		_checekTime = Mathf.Max(_maxTime - playTime, 0.0f);	
-		if(_checekTime <= 0)
+		_remainTime = Mathf.Max(_maxTime - playTime, 0.0f);	
+		if(_remainTime <= 0)
 		{
 			GradeDown();
 			return;
 		}
 
-		int min = (int)(_checekTime / 60);
-		int sec = (int)(_checekTime % 60);
+		int min = (int)(_remainTime / 60);
+		int sec = (int)(_remainTime % 60);
 		_timeLabel.text = ZGLog.Msg(min.ToString("D2"), ":",sec.ToString("D2"));
 
 
 		if(_rotate == false)
 		{			
-			_upGrit.fillAmount = _checekTime / _gradeTIme;		
-			_downGrit.fillAmount = (_gradeTIme - _checekTime) / _gradeTIme;
+			_upGrit.fillAmount = _remainTime / _gradeTIme;		
+			_downGrit.fillAmount = (_gradeTIme - _remainTime) / _gradeTIme;
 		}
 		else
 		{
-			_downGrit.fillAmount = _checekTime / _gradeTIme;
-			_upGrit.fillAmount = (_gradeTIme - _checekTime) / _gradeTIme;
+			_downGrit.fillAmount = _remainTime / _gradeTIme;
+			_upGrit.fillAmount = (_gradeTIme - _remainTime) / _gradeTIme;
 		}
 		
 		if(min <= 0 && sec < 10)

@@ -51,32 +51,32 @@ public static class HRResourceManager
 
     public static GameObject GetResource(string keyType, string path)
     {
-        HRRecourceContainer recourceItem = null;
+        HRRecourceContainer resourceItem = null;
         for (int i = 0; i < _resourceList.Count; i++)
         {
             if (_resourceList[i].KEY.Equals(keyType))
             {
-                recourceItem = _resourceList[i];
+                resourceItem = _resourceList[i];
                 break;
             }
         }
 
         GameObject resource = null;
-        if (recourceItem == null)
+        if (resourceItem == null)
         {
             resource = Resources.Load(path) as GameObject;
-            recourceItem = new HRRecourceContainer();
-            recourceItem.KEY = keyType;
-            recourceItem.Add(path,resource);
-            _resourceList.Add(recourceItem);
+            resourceItem = new HRRecourceContainer();
+            resourceItem.KEY = keyType;
+            resourceItem.Add(path,resource);
+            _resourceList.Add(resourceItem);
         }
         else
         {
-            resource = recourceItem.GetItem(path);
+            resource = resourceItem.GetItem(path);
             if (resource == null)
             {
                 resource = Resources.Load(path) as GameObject;
-                recourceItem.Add(path, resource);
+                resourceItem.Add(path, resource);
             }
         }
         if (resource == null)

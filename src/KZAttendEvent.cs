@@ -58,7 +58,7 @@ public class KZAttendEvent : MonoBehaviour
         Title.text = ZGLocalize.Text("ID_ATTEND_EVENT");
         HelpTxt.text = ZGLocalize.Text("ID_ATTEND_EVENT1_HELP");
 
-        _list = ZGDataContainer.AttendEvent1Data(_playerData._player.AttendLotation);
+        _list = ZGDataContainer.AttendEvent1Data(_playerData._player.AttendRotation);
 
         UpdateUI();
 

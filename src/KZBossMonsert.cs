@@ -188,7 +188,7 @@ public class KZBossMonster : ZGMonster
 
         if (this.IsNoramlAttackCheck(data.Distance) && this._STATE_TYPE != ANIMATION_TYPE.BOSS_BACK)
         {
-            if(this._charaterType != CHARACTER_STATE_TYPE.LIFE) return;
+            if(this._characterState != CHARACTER_STATE_TYPE.LIFE) return;
 
             if(UnityEngine.Random.Range(0f,100f) < data.PlayPercent)
             {
@@ -277,7 +277,7 @@ public class KZBossMonster : ZGMonster
     // Update is called once per frame
     void LateUpdate()
     {
-        if (this.IsNoramlAttackCheck(_monsterData.DISTANCE) && ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
+        if (this.IsNoramlAttackCheck(_monsterData.DISTANCE) && ZGPlayer.player._characterState == CHARACTER_STATE_TYPE.LIFE)
         /*스킬체크 & 기본공격*/
         {
             SetSkill();
@@ -361,7 +361,7 @@ public class KZBossMonster : ZGMonster
         {
             Allerio.GooglePlayGame.PlayAchivement("ACHIEVEMENT_ID_BOSS_5", 100d, null);
         }
-        ZGUIManager.OnOpeEndPopup(true);
+        ZGUIManager.OnOpenEndPopup(true);
     }
 
     public void EatPlayer()

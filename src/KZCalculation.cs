@@ -4,23 +4,23 @@ public static class KZCalculation
 {	
 	public static int GetPlayerAtt(int lv)
 	{
-		int vt_lv = Mathf.Max(1, lv);
+		int level = Mathf.Max(1, lv);
 		
-		return vt_lv * 2;
+		return level * 2;
 	}
 	
 	public static int GetPlayerDef(int lv)
 	{
-		int vt_lv = Mathf.Max(1, lv);
+		int level = Mathf.Max(1, lv);
 		
-		return vt_lv * 2;
+		return level * 2;
 	}
 	
 	public static int GetPlayerHP(int lv)
 	{
-		int vt_lv = Mathf.Max(1, lv);
+		int level = Mathf.Max(1, lv);
 		
-		return vt_lv * 35;
+		return level * 35;
 	}
 
 	public static int GetPlayerTotalAtt(int sAtt, int wAtt, int aAtt, float aAP)

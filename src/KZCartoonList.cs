@@ -45,11 +45,11 @@ public class KZCartoonList : MonoBehaviour {
     string cartoonType = string.Empty;
     public void cartoonUISetting(CartoonUISet cartoonUI, KZCartoonData data)
     {
-        bool isOpend = KZCartoon.IsCheckedCartoon(data.Code);
+        bool isOpened = KZCartoon.IsCheckedCartoon(data.Code);
 
         cartoonUI.Code.text = data.Code;
 
-        if (isOpend)
+        if (isOpened)
         {
             cartoonUI.Bg.spriteName = "button_shadow";
             
@@ -80,21 +80,21 @@ public class KZCartoonList : MonoBehaviour {
     {
         CartoonUISet cartoonUI = CartoonGridTrans.GetComponent<KZCartoonGrid>().MappingUI(trs);
 
-        KZCartoon.CartoonPlay(cartoonUI.Code.text, ReturnBack1);
+        KZCartoon.CartoonPlay(cartoonUI.Code.text, OnCartoonEnd);
 
         CartoonTrs.gameObject.SetActive(false);
 
         KZPopup.Instance.Clk_CloseOption();
     }
 
-    void ReturnBack1()
+    void OnCartoonEnd()
     {
         ZGSoundMgr.ChangeBGMSound("bgm_main");
         
-        KZLoading.LoadLevel("Lobby", _instance.ReturnBack2, 1);
+        KZLoading.LoadLevel("Lobby", _instance.OnLobbyLoaded, 1);
     }
 
-    void ReturnBack2()
+    void OnLobbyLoaded()
     {
         Open_CartoonList();
     }

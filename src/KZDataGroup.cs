@@ -79,7 +79,7 @@ public class KZDataGroup : MonoBehaviour
                     case "ARTIFACT": item = player._artifactList; break;
                 }
 
-                if (item != null && FIndUserItem(item, ZGDataContainer.ItemDB[vJ].CODE) == null)
+                if (item != null && FindUserItem(item, ZGDataContainer.ItemDB[vJ].CODE) == null)
                 {
                     AddItem(item, ZGDataContainer.ItemDB[vJ].CODE, itemType, ZGDataContainer.ItemDB[vJ].REQUIRE_STAR);
                 }
@@ -87,7 +87,7 @@ public class KZDataGroup : MonoBehaviour
         }
     }
 
-    KZSvItem FIndUserItem(KZSvItem[] item, string code)
+    KZSvItem FindUserItem(KZSvItem[] item, string code)
     {
         for (int vI = 0; vI < item.Length; vI++)
         {

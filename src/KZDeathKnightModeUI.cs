@@ -164,11 +164,11 @@ public class KZDeathKnightModeUI : MonoBehaviour {
 
             if ( t != null)
             {
-                Transform TEXT = KZUTIL.Instantiate<Transform>( t, KZPlayerInfoUI.EffectCamera );
+                Transform skillEffect = KZUTIL.Instantiate<Transform>( t, KZPlayerInfoUI.EffectCamera );
 
-                TEXT.localPosition = Vector3.forward * 10f;
+                skillEffect.localPosition = Vector3.forward * 10f;
 
-                KZBossDeathKnightSkillAni _SkillAni = TEXT.GetComponent<KZBossDeathKnightSkillAni> ();
+                KZBossDeathKnightSkillAni _SkillAni = skillEffect.GetComponent<KZBossDeathKnightSkillAni> ();
 
                 _SkillAni.InitLink( _deathKnight );
             }

@@ -12,7 +12,7 @@ public class KZEatMode : MonoBehaviour {
     public UIProgressBar _progressBar;
     public TweenAlpha _progressBarAlpha;
     
-    protected bool _imageChagne = false;
+    protected bool _imageChange = false;
     protected float _changeSpd = 0;
 
     [HideInInspector]
@@ -43,11 +43,11 @@ public class KZEatMode : MonoBehaviour {
         if (_changeSpd < 0)
         {
             _changeSpd = constChangeSpeed;
-            _imageChagne = !_imageChagne;
+            _imageChange = !_imageChange;
 
-            ImageChange(_imageChagne == false ? 0 : 1);
+            ImageChange(_imageChange == false ? 0 : 1);
 
-            _label.localPosition = _imageChagne == false ? _up : _down;
+            _label.localPosition = _imageChange == false ? _up : _down;
         }
 
         _damageTime += Time.deltaTime;

@@ -10,8 +10,8 @@ public class KZExcelLoader_AttendEvent1 : ZKCSVReader
         _list.Clear();
         for (int i = 0; i < data.Count; i++)
         {
-            string code = data[i]["Day"].ToString();
-            if (string.IsNullOrEmpty(code))
+            string day = data[i]["Day"].ToString();
+            if (string.IsNullOrEmpty(day))
                 continue;
 
             ZGExcelData_AttendEvent1 item = new ZGExcelData_AttendEvent1();

@@ -11,7 +11,7 @@ public class KZFeverItem : MonoBehaviour {
     {
         _feverType = feverType;
         _feverUI = feverUI;
-        _sprite.spriteName = KZFeverUI.GetFiverSpriteName(_feverType);
+        _sprite.spriteName = KZFeverUI.GetFeverSpriteName(_feverType);
         _tweenPos.to = target;
         _tweenPos.enabled = true;
         gameObject.SetActive(true);

@@ -96,7 +96,7 @@ public class KZFeverUI : MonoBehaviour
     {
         if (isTake)
         {
-            _feverUI[feverType].spriteName = GetFiverSpriteName((FEVER_TYPE)feverType);
+            _feverUI[feverType].spriteName = GetFeverSpriteName((FEVER_TYPE)feverType);
             _feverUI[feverType].color = Color.white;
         }
         else
@@ -106,7 +106,7 @@ public class KZFeverUI : MonoBehaviour
         }
     }
 
-    public static string GetFiverSpriteName(FEVER_TYPE feverType)
+    public static string GetFeverSpriteName(FEVER_TYPE feverType)
     {
         string ret = string.Empty;
         switch (feverType)

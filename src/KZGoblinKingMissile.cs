@@ -9,7 +9,7 @@ public class KZGoblinKingMissile : MonoBehaviour {
     private ZGMonster _mon;
     private Transform _parent;
     private float _acc = 1f;
-    private bool _isStop;
+    private bool _isFalling;
 
     public void Init(ZGMonster mon, ZGBlock target)
     {
@@ -26,13 +26,13 @@ public class KZGoblinKingMissile : MonoBehaviour {
 
     public void Fall()
     {
-        _isStop = true;
+        _isFalling = true;
         StartCoroutine(Acc());
     }
 
     private IEnumerator Acc()
     {
-        while (_isStop)
+        while (_isFalling)
         {
             _acc += _acc * 0.5f;
             yield return new WaitForSeconds(0.2f);
@@ -43,7 +43,7 @@ public class KZGoblinKingMissile : MonoBehaviour {
 	private void Update () {
         if (_parent != null)
         {
-            if (_isStop)
+            if (_isFalling)
             {
                 _parent.Translate(0, (-Time.deltaTime * _spd * _acc), 0);
             }
@@ -57,7 +57,7 @@ public class KZGoblinKingMissile : MonoBehaviour {
             if (_parent.localPosition.y <= 0f)
             {
                 _animator.SetTrigger("Bomb");
-                _isStop = false;
+                _isFalling = false;
             }
         }
     }

@@ -133,7 +133,7 @@ public class KZInventory : KZLobby_Base
 
     public void Open_Armor_Inven()
     {
-        inventoryGridTrans.GetComponent<KZInventoryGrid>().InitItem(KZLobby_Base._character, KZLobby_Base._character.ArmortList, KZLobby_Base._character.GetItem(enumKZItemType.ARMOR).Code);
+        inventoryGridTrans.GetComponent<KZInventoryGrid>().InitItem(KZLobby_Base._character, KZLobby_Base._character.ArmorList, KZLobby_Base._character.GetItem(enumKZItemType.ARMOR).Code);
         itemType = enumKZItemType.ARMOR;
         UpdatePiece();
     }

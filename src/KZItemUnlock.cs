@@ -22,7 +22,7 @@ public class KZItemUnlock : MonoBehaviour
     /// </summary>
     delegate void voidFunc();
 
-    voidFunc _StabFunc;
+    voidFunc _updateFunc;
 
     //플레이어 데이터
     KZPlayerData _playerData;
@@ -37,7 +37,7 @@ public class KZItemUnlock : MonoBehaviour
 
     Vector3 pos = new Vector3();
 
-    float dutationTime = 1f;
+    float durationTime = 1f;
     
     // Use this for initialization
     void Awake()
@@ -50,9 +50,9 @@ public class KZItemUnlock : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (_StabFunc != null)
+        if (_updateFunc != null)
         {
-            _StabFunc();
+            _updateFunc();
         }
     }
 
@@ -72,13 +72,13 @@ public class KZItemUnlock : MonoBehaviour
 
     public void TweenEffect(GameObject obj)
     {
-        TweenTransform[] componet = new TweenTransform[2];
-        componet = obj.GetComponents<TweenTransform>();
+        TweenTransform[] components = new TweenTransform[2];
+        components = obj.GetComponents<TweenTransform>();
 
-        for (int i = 0; i < componet.Length; i++)
+        for (int i = 0; i < components.Length; i++)
         {
-            componet[i].enabled = true;
-            componet[i].ResetToBeginning();
+            components[i].enabled = true;
+            components[i].ResetToBeginning();
         }
     }
 
@@ -92,19 +92,19 @@ public class KZItemUnlock : MonoBehaviour
         YieldInstruction yieldInstruction = new WaitForSeconds(3f);
         yield return yieldInstruction;
 
-        _StabFunc = MoveUpExe;
+        _updateFunc = MoveUpExe;
         pos = TweenTrs.transform.position;
-        dutationTime = 1f;
+        durationTime = 1f;
         yield break;
     }
 
     void MoveUpExe()
     {
-        dutationTime -= Time.deltaTime;
+        durationTime -= Time.deltaTime;
 
-        if(dutationTime <= 0)
+        if(durationTime <= 0)
         {
-            _StabFunc = Close;            
+            _updateFunc = Close;            
         }
         else
         {
@@ -117,7 +117,7 @@ public class KZItemUnlock : MonoBehaviour
     void Close()
     {
         TweenTrs.gameObject.SetActive(false);
-        _StabFunc = null;
+        _updateFunc = null;
     }
 
     public bool CheckItemUnlock()

@@ -98,7 +98,7 @@ public class KZLanguage : MonoBehaviour
 		}
 
 
-        ZGLocalize.MyLanguge = language;
+        ZGLocalize.MyLanguage = language;
 		
 		PlayerPrefs.SetString("LanGuage", selectedLan);
 

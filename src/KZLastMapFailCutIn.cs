@@ -45,6 +45,6 @@ public class KZLastMapFailCutIn : MonoBehaviour
         Time.timeScale = 1;
         _tex.gameObject.SetActive(false);
 
-        ZGUIManager.OnOpeEndPopup( false );
+        ZGUIManager.OnOpenEndPopup( false );
     }
 }

@@ -48,12 +48,12 @@ public class KZLastMapMonster : MonoBehaviour
 		bool isAttackWait = true;
 		while(isAttackWait && _bossMonster != null)
 		{
-			Vector3 pos;
-			pos.x = (_bossMonster._thisTRS.position.x - _thisTRS.position.x) * (_bossMonster._thisTRS.position.x - _thisTRS.position.x);
-			pos.y = (_bossMonster._thisTRS.position.y - _thisTRS.position.y) * (_bossMonster._thisTRS.position.y - _thisTRS.position.y);
-			pos.z = (_bossMonster._thisTRS.position.z - _thisTRS.position.z) * (_bossMonster._thisTRS.position.z - _thisTRS.position.z);
+			Vector3 sqrDiff;
+			sqrDiff.x = (_bossMonster._thisTRS.position.x - _thisTRS.position.x) * (_bossMonster._thisTRS.position.x - _thisTRS.position.x);
+			sqrDiff.y = (_bossMonster._thisTRS.position.y - _thisTRS.position.y) * (_bossMonster._thisTRS.position.y - _thisTRS.position.y);
+			sqrDiff.z = (_bossMonster._thisTRS.position.z - _thisTRS.position.z) * (_bossMonster._thisTRS.position.z - _thisTRS.position.z);
 
-			if(Mathf.Abs(pos.x + pos.y + pos.z) < 1f)
+			if(Mathf.Abs(sqrDiff.x + sqrDiff.y + sqrDiff.z) < 1f)
 			{
 				isAttackWait = false;
 			}

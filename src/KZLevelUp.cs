@@ -21,12 +21,12 @@ public class KZLevelUp : MonoBehaviour
     /// </summary>
     delegate void voidFunc();
 
-    voidFunc _StabFunc;
+    voidFunc _updateFunc;
 
 
     Vector3 pos = new Vector3();
 
-    float dutationTime = 1f;
+    float durationTime = 1f;
     
     // Use this for initialization
     void Awake()
@@ -39,9 +39,9 @@ public class KZLevelUp : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (_StabFunc != null)
+        if (_updateFunc != null)
         {
-            _StabFunc();
+            _updateFunc();
         }
     }
 
@@ -61,13 +61,13 @@ public class KZLevelUp : MonoBehaviour
 
     public void TweenEffect(GameObject obj)
     {
-        TweenTransform[] componet = new TweenTransform[2];
-        componet = obj.GetComponents<TweenTransform>();
+        TweenTransform[] components = new TweenTransform[2];
+        components = obj.GetComponents<TweenTransform>();
 
-        for (int i = 0; i < componet.Length; i++)
+        for (int i = 0; i < components.Length; i++)
         {
-            componet[i].enabled = true;
-            componet[i].ResetToBeginning();
+            components[i].enabled = true;
+            components[i].ResetToBeginning();
         }
     }
 
@@ -81,19 +81,19 @@ public class KZLevelUp : MonoBehaviour
         YieldInstruction yieldInstruction = new WaitForSeconds(3f);
         yield return yieldInstruction;
 
-        _StabFunc = MoveUpExe;
+        _updateFunc = MoveUpExe;
         pos = LevelUpTweenTrs.transform.position;
-        dutationTime = 1f;
+        durationTime = 1f;
         yield break;
     }
 
     void MoveUpExe()
     {
-        dutationTime -= Time.deltaTime;
+        durationTime -= Time.deltaTime;
 
-        if(dutationTime <= 0)
+        if(durationTime <= 0)
         {
-            _StabFunc = Close;            
+            _updateFunc = Close;            
         }
         else
         {
@@ -106,7 +106,7 @@ public class KZLevelUp : MonoBehaviour
     void Close()
     {
         LevelUpTweenTrs.gameObject.SetActive(false);
-        _StabFunc = null;
+        _updateFunc = null;
     }
 
 }

@@ -280,9 +280,9 @@ public class KZLobby : MonoBehaviour
 		if (KZFreeCoinTime.time > 0)
 			return;
 		string today = System.DateTime.Today.ToString ();
-		string lastMission = PlayerPrefs.GetString ("FreeCoinDate");
+		string lastFreeCoinDate = PlayerPrefs.GetString ("FreeCoinDate");
 
-		if (today != lastMission) {
+		if (today != lastFreeCoinDate) {
 			KZFreeCoinTime._instance.freeCoin = 200;
 		}
 
@@ -657,7 +657,7 @@ public class KZLobby : MonoBehaviour
 			type = "TakeHelmet";
 			break;
 		case enumKZItemType.ARMOR:
-			_invenList = _character.ArmortList;
+			_invenList = _character.ArmorList;
 			type = "TakeArmor";
 			break;
 		case enumKZItemType.ARTIFACT1:
@@ -705,7 +705,7 @@ public class KZLobby : MonoBehaviour
 			_invenList = _character.HelmetList;
 			break;
 		case enumKZItemType.ARMOR:
-			_invenList = _character.ArmortList;
+			_invenList = _character.ArmorList;
 			break;
 		case enumKZItemType.ARTIFACT1:
 			_invenList = _character.ArtifactList;

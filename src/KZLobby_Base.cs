@@ -33,15 +33,15 @@ public abstract class KZLobby_Base {
 	[HideInInspector]
 	public KZSvItem _potion;
 	[HideInInspector]
-	public ZGExcelData_Item _weaponDBDBData;
+	public ZGExcelData_Item _weaponDBData;
 	[HideInInspector]
-	public ZGExcelData_Item _helmetDBDBData;
+	public ZGExcelData_Item _helmetDBData;
 	[HideInInspector]
-	public ZGExcelData_Item _armorDBDBData;
+	public ZGExcelData_Item _armorDBData;
 	[HideInInspector]
-	public ZGExcelData_Item _artifact1DBDBData;
+	public ZGExcelData_Item _artifact1DBData;
 	[HideInInspector]
-	public ZGExcelData_Item _artifact2DBDBData;
+	public ZGExcelData_Item _artifact2DBData;
 
 	public abstract void Init();
 	public abstract void Start();
@@ -119,11 +119,11 @@ public abstract class KZLobby_Base {
 				_armor.isBuy = true;
 			}
 			
-			_weaponDBDBData = _weapon.DBData;
-			_helmetDBDBData = _helmet.DBData;
-			_armorDBDBData = _armor.DBData;
-			_artifact1DBDBData = _artifact1.DBData;
-			_artifact2DBDBData = _artifact2.DBData;
+			_weaponDBData = _weapon.DBData;
+			_helmetDBData = _helmet.DBData;
+			_armorDBData = _armor.DBData;
+			_artifact1DBData = _artifact1.DBData;
+			_artifact2DBData = _artifact2.DBData;
 		}		
 	}
 }

@@ -204,8 +204,8 @@ public class KZLobby_Lobby : KZLobby_Base {
 	public void CheckAchievement() {
 		bool mission = false;
 		bool achieve = false;
-		bool misType = false;
-		bool achType = false;
+		bool newMission = false;
+		bool newAchieve = false;
 		missionClearCnt = 0;
 		achieveClearCnt = 0;
 		
@@ -217,7 +217,7 @@ public class KZLobby_Lobby : KZLobby_Base {
 				{
 					_character._dquestList[i].isPopup = true;
 					missionClearCnt++;
-					misType = true;
+					newMission = true;
 				}
 			}
 		}
@@ -229,7 +229,7 @@ public class KZLobby_Lobby : KZLobby_Base {
 				{
 					_character._wquestList[i].isPopup = true;
 					missionClearCnt++;
-					misType = true;
+					newMission = true;
 				}
 			}
 		}
@@ -250,7 +250,7 @@ public class KZLobby_Lobby : KZLobby_Base {
 					{
 						ach.isPopup += 1;
 						achieveClearCnt++;
-						achType = true;
+						newAchieve = true;
 					}
 				}
 			}
@@ -266,7 +266,7 @@ public class KZLobby_Lobby : KZLobby_Base {
 		else
 			achieveMark.gameObject.SetActive(false);
 		
-		KZAchievementPopUp._instance.Show_Ach_PopUp(misType,achType,missionClearCnt,achieveClearCnt);
+		KZAchievementPopUp._instance.Show_Ach_PopUp(newMission,newAchieve,missionClearCnt,achieveClearCnt);
 	}
 
 	public override void End() {

@@ -205,14 +205,14 @@ public class KZLobby_Map : KZLobby_Base
     {
         string stagespr = string.Empty;     // 현재 스테이지 스프라이트
         int grade = stage.StageStep;     // 현재 스테이지 등급
-        int grade2 = 0;
-        Color colorQ = Color.white;         // 현재 스테이지 컬러 
+        int starGrade = 0;
+        Color stageColor = Color.white;         // 현재 스테이지 컬러 
         bool stagenumSwitch = true;         // 현재 스테이지의 번호 스위치
 
         if (stage != null)
         {
             //등급 생성                
-            grade2 = stage.Grade;
+            starGrade = stage.Grade;
             if (openStage == stageNum)  // openStage까지 켜저있는 상태 (최종 오픈된 스테이지)
             {
                 stagespr = "default_stage";
@@ -226,7 +226,7 @@ public class KZLobby_Map : KZLobby_Base
             else if (openStage < stageNum)     // 오픈되지 않은 스테이지 잠긴 상태
             {
                 stagespr = "lock_stage";
-                colorQ = Color.gray;
+                stageColor = Color.gray;
                 stagenumSwitch = false;
             }
             else if (stageNum == 5)            // 5번 스테이지 시간제한
@@ -242,7 +242,7 @@ public class KZLobby_Map : KZLobby_Base
                 stagespr = "clear_normal" + grade;
             }
             StageUI[stageNum - 1].Stage.spriteName = stagespr;
-            StageUI[stageNum - 1].Stage.color = colorQ;
+            StageUI[stageNum - 1].Stage.color = stageColor;
             if (StageUI[stageNum - 1].stageNum != null)
             {
                 StageUI[stageNum - 1].stageNum.gameObject.SetActive(stagenumSwitch);
@@ -250,7 +250,7 @@ public class KZLobby_Map : KZLobby_Base
             // 등급 생성
             for (int i = 0; i < StageUI[stageNum - 1].GradeStar.Length; i++)
             {
-                if (i < grade2)
+                if (i < starGrade)
                 {
                     StageUI[stageNum - 1].GradeStar[i].spriteName = "stage_star";
                 }
@@ -301,7 +301,7 @@ public class KZLobby_Map : KZLobby_Base
     void StagePopUpUISetting(int map, int stageNum, KZSvStage stageInfo)
     {
         int step = stageInfo.LevelStep;     // 클리어한 레벨 단계
-        int opclear = stageInfo.Grade;      // 경험치 획득
+        int starGrade = stageInfo.Grade;      // 경험치 획득
 
         selectedMap = 0;
         selectedStage = 0;
@@ -315,7 +315,7 @@ public class KZLobby_Map : KZLobby_Base
 
         for (int i = 0; i < stagePopupUI.Star.Length; i++)     // 등급 스테이지
         {
-            if (i < opclear)
+            if (i < starGrade)
             {
                 stagePopupUI.Star[i].spriteName = "stage_star";
             }

@@ -86,9 +86,9 @@ public class KZLobby_Upgrade : KZLobby_Base
             defItem.text = "+ " + (_character.TotalDefence() - KZCalculation.GetPlayerDef(_stat.LEVEL));
 
             //UI_InfoSetting
-            ItemUI_InfoSetting(sword, _weapon, _weaponDBDBData);
-            ItemUI_InfoSetting(helmet, _helmet, _helmetDBDBData);
-            ItemUI_InfoSetting(armor, _armor, _armorDBDBData);
+            ItemUI_InfoSetting(sword, _weapon, _weaponDBData);
+            ItemUI_InfoSetting(helmet, _helmet, _helmetDBData);
+            ItemUI_InfoSetting(armor, _armor, _armorDBData);
 
             //Artifact
             if (string.IsNullOrEmpty(_artifact1.Code))
@@ -96,14 +96,14 @@ public class KZLobby_Upgrade : KZLobby_Base
             else
             {
                 ArtifactDisable(artifact1, true);
-                ItemUI_InfoSetting(artifact1, _artifact1, _artifact1DBDBData);
+                ItemUI_InfoSetting(artifact1, _artifact1, _artifact1DBData);
             }
             if (string.IsNullOrEmpty(_artifact2.Code))
                 ArtifactDisable(artifact2, false);
             else
             {
                 ArtifactDisable(artifact2, true);
-                ItemUI_InfoSetting(artifact2, _artifact2, _artifact2DBDBData);
+                ItemUI_InfoSetting(artifact2, _artifact2, _artifact2DBData);
             }
         }
 

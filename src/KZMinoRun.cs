@@ -20,8 +20,8 @@ public class KZMinoRun : KZMonsterArrow {
         Vector3 mon = _thisTRS.position;
         Vector3 player = ZGPlayer.player.cachedTransform.position;
         player -= mon;
-        float monPlayerDeistance = (player.x * player.x) + (player.y * player.y);
-        if (_radius >= monPlayerDeistance)
+        float sqrDistance = (player.x * player.x) + (player.y * player.y);
+        if (_radius >= sqrDistance)
         {
             if (!_isAttack)
             {

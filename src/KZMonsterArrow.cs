@@ -47,13 +47,13 @@ public class KZMonsterArrow : MonoBehaviour {
         Vector3 player = ZGPlayer.player.cachedTransform.position;
         player.y += 0.14f;
         player -= mon;
-        float monPlayerDeistance = (player.x * player.x) + (player.y * player.y);
-        if (_radius >= monPlayerDeistance)
+        float sqrDistance = (player.x * player.x) + (player.y * player.y);
+        if (_radius >= sqrDistance)
         {
-            float attack2 = _mon._monsterData.ATT;
-            attack2 -= attack2 * KZPlayerData.GetInstance().PlayerCharacter.TotalArrowDefence();
+            float damage = _mon._monsterData.ATT;
+            damage -= damage * KZPlayerData.GetInstance().PlayerCharacter.TotalArrowDefence();
 
-            ZGPlayer.player.Damage((int)attack2, _mon, gameObject);
+            ZGPlayer.player.Damage((int)damage, _mon, gameObject);
             MonsterMissileManager.Delete(gameObject);
 
             if (!string.IsNullOrEmpty(_hitSoundName))

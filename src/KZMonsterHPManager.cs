@@ -92,13 +92,13 @@ public class ZGMonsterHPManager : MonoBehaviour
 			cached.parent = _instance.transform;
 			cached.localScale = Vector3.one;
 			cached.localPosition = Vector3.zero;
-			ZGMonsterHpGauge hpGuage = cached.GetComponent<ZGMonsterHpGauge>();
-			hpGuage._target = mon;
-			mon._gauge = hpGuage;
+			ZGMonsterHpGauge hpGauge = cached.GetComponent<ZGMonsterHpGauge>();
+			hpGauge._target = mon;
+			mon._gauge = hpGauge;
 		}
 	}
 	
-	public static Vector3 NewPosUIToPlay(Vector3 pos)
+	public static Vector3 NewPosPlayToUI(Vector3 pos)
 	{
 		if(_instance != null)
 		{
@@ -178,7 +178,7 @@ public class ZGMonsterHpGauge : MonoBehaviour
 		
 		if(_target != null)
 		{
-			Vector3 pos = ZGMonsterHPManager.NewPosUIToPlay(_target._thisTRS.position);
+			Vector3 pos = ZGMonsterHPManager.NewPosPlayToUI(_target._thisTRS.position);
 			pos.z = 0;
 
 			transform.position = pos + _offset;			
@@ -329,13 +329,13 @@ public class ZGMonsterHpGauge : MonoBehaviour
 			
 			if(cached != null)
 			{
-				UISprite hpSprtie = cached.GetComponent<UISprite>();
-				hpSprtie.color = _largeColor;
+				UISprite hpSprite = cached.GetComponent<UISprite>();
+				hpSprite.color = _largeColor;
 				
-				if(hpSprtie != null)
+				if(hpSprite != null)
 				{
-					cached.localPosition = new Vector3((-0.5f * totalHor * hpSprtie.width) + (hor * hpSprtie.width), vertical * hpSprtie.height);
-					_hpSprite.Add(hpSprtie);
+					cached.localPosition = new Vector3((-0.5f * totalHor * hpSprite.width) + (hor * hpSprite.width), vertical * hpSprite.height);
+					_hpSprite.Add(hpSprite);
 				}
 			}
 		}
@@ -351,14 +351,14 @@ public class ZGMonsterHpGauge : MonoBehaviour
 			
 			if(cached != null)
 			{
-				UISprite hpSprtie = cached.GetComponent<UISprite>();
+				UISprite hpSprite = cached.GetComponent<UISprite>();
 				
-				if(hpSprtie != null)
+				if(hpSprite != null)
 				{
-					cached.localPosition = new Vector3((-0.5f * totalHor * hpSprtie.width) + (hor * hpSprtie.width), vertical * hpSprtie.height);
-					hpSprtie.fillAmount = (float)hpRestValue;
-					hpSprtie.color = _largeColor;
-					_hpSprite.Add(hpSprtie);
+					cached.localPosition = new Vector3((-0.5f * totalHor * hpSprite.width) + (hor * hpSprite.width), vertical * hpSprite.height);
+					hpSprite.fillAmount = (float)hpRestValue;
+					hpSprite.color = _largeColor;
+					_hpSprite.Add(hpSprite);
 				}
 			}}
 		

@@ -6,7 +6,7 @@ public class KZNagaQueenTornado : MonoBehaviour {
     private Transform _thisTRS;
     private ZGMonster _mon;
     private ZGBlock _target;
-    private float _deamgeTimeChecked = 2.0f;
+    private float _damageTimeChecked = 2.0f;
     private bool _attack;
     private void Start()
     {
@@ -37,7 +37,7 @@ public class KZNagaQueenTornado : MonoBehaviour {
         {
             if (_particle.isPlaying)
             {
-                if (_deamgeTimeChecked < 0.7f)
+                if (_damageTimeChecked < 0.7f)
                 {
                     if (!_attack)
                     {
@@ -45,7 +45,7 @@ public class KZNagaQueenTornado : MonoBehaviour {
                         {
                             if (!ZGPlayer.player._isJump)
                             {
-                                if (ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
+                                if (ZGPlayer.player._characterState == CHARACTER_STATE_TYPE.LIFE)
                                 {
                                     if (ZGBlockManager._currentBlock == _target)
                                     {
@@ -72,8 +72,8 @@ public class KZNagaQueenTornado : MonoBehaviour {
             }
         }
 
-        _deamgeTimeChecked -= Time.deltaTime;
-        if (_deamgeTimeChecked <= 0)
+        _damageTimeChecked -= Time.deltaTime;
+        if (_damageTimeChecked <= 0)
         {
             MonsterMissileManager.Delete(gameObject);
         }

@@ -5,19 +5,19 @@ public class KZPlayerData_Player
 
     public KZSvUserAttend1[] AttendList;
 
-    public int AttendLotation
+    public int AttendRotation
     {
-        get { return AttendList[0].Lotation; }
+        get { return AttendList[0].Rotation; }
     }
 
-    public void NewAttend1(int lotation)
+    public void NewAttend1(int rotation)
     {
         AttendList = new KZSvUserAttend1[AttendDays];
 
         for (int i = 0; i < AttendList.Length; i++)
         {
             AttendList[i] = new KZSvUserAttend1();
-            AttendList[i].Lotation = lotation;
+            AttendList[i].Rotation = rotation;
             AttendList[i].Day = i + 1;
         }
     }
@@ -28,6 +28,6 @@ public class KZPlayerData_Player
         AttendList[day - 1].isAttend = true;
 
         if (day == AttendList.Length)
-            NewAttend1(AttendLotation % 3 + 1);
+            NewAttend1(AttendRotation % 3 + 1);
     }
 }

@@ -45,10 +45,10 @@ public class KZPopup : MonoBehaviour
 		{
 			if (_instance == null)
 			{
-				GameObject prefebGameObject = Resources.Load("Popup UI") as GameObject;
+				GameObject popupObject = Resources.Load("Popup UI") as GameObject;
 
-                prefebGameObject = GameObject.Instantiate(prefebGameObject) as GameObject;
-                _instance = prefebGameObject.GetComponent<KZPopup>();
+                popupObject = GameObject.Instantiate(popupObject) as GameObject;
+                _instance = popupObject.GetComponent<KZPopup>();
 
                 
 

@@ -45,7 +45,7 @@ public class KZSlimeKingMissile : MonoBehaviour {
 
         if (missile_length >= length)
         {
-            if (ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
+            if (ZGPlayer.player._characterState == CHARACTER_STATE_TYPE.LIFE)
             {
                 if (!ZGPlayer.player.TEST_MODE)
                 {

@@ -225,7 +225,7 @@ public class KZSvCharacter
     }
     
     //갑옷 리스트
-    public KZSvItem[] ArmortList
+    public KZSvItem[] ArmorList
     {
         get { return _armorList; }
     }

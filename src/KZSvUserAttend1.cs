@@ -4,7 +4,7 @@ using UnityEngine;
 public class KZSvUserAttend1
 {
     private string _loatation = string.Empty;
-    public int Lotation 
+    public int Rotation 
     {
         get
         {

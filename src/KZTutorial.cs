@@ -11,7 +11,7 @@ public class KZTutorial : MonoBehaviour
 	KZTutorialUiLinker _enableChar;
 	KZTutorialUiLinker _disableChar;
 
-	int _textLength;
+	int _textIndex;
 	KZTutorialDataItem[] _textArray;
 	KZTutorialData _tutorialData;
 	System.Action _action;
@@ -29,7 +29,7 @@ public class KZTutorial : MonoBehaviour
 
 		if (_tutorialData != null)
 		{
-			_textLength = 0;
+			_textIndex = 0;
 			_textArray = _tutorialData.textList.ToArray();
 			Next();
 		}
@@ -38,7 +38,7 @@ public class KZTutorial : MonoBehaviour
 	
 	void Next()
 	{
-		if (_textLength >= _textArray.Length)
+		if (_textIndex >= _textArray.Length)
 		{
 			gameObject.SetActive(false);
 
@@ -53,13 +53,13 @@ public class KZTutorial : MonoBehaviour
 		{
 			enumKZCHARACTER type = enumKZCHARACTER.NONE;
 
-			if (false == _textArray[_textLength].Target.Equals("Select"))
+			if (false == _textArray[_textIndex].Target.Equals("Select"))
 			{
-				type = _textArray[_textLength].Target.Equals("Zig") ? enumKZCHARACTER.ZIG : enumKZCHARACTER.ZAG;	
+				type = _textArray[_textIndex].Target.Equals("Zig") ? enumKZCHARACTER.ZIG : enumKZCHARACTER.ZAG;	
 			}
-			SetUI(type, _textArray[_textLength].Text);
+			SetUI(type, _textArray[_textIndex].Text);
 				
-			_textLength++;
+			_textIndex++;
             gameObject.SetActive(true);
 
 

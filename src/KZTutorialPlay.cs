@@ -55,7 +55,7 @@ public class KZTutorialPlay : MonoBehaviour
 
 		// 튜토리얼 끝 (GOAL 은 무시되므로 여기서 클리어)
 		if (step == 6)
-			ZGUIManager.OnOpeEndPopup(true);
+			ZGUIManager.OnOpenEndPopup(true);
 	}
 
 	public static void MonsterAttack() { Next(1, "PlayAttack"); }

@@ -14,10 +14,10 @@ public class KZWizardMissile : KZMonsterArrow {
         _target.z = 0f;
         _target.Normalize();
 
-        StartCoroutine(DirChagne());
+        StartCoroutine(DirChange());
     }
 
-    private IEnumerator DirChagne()
+    private IEnumerator DirChange()
     {
         yield return new WaitForSeconds(1.5f);
 
@@ -31,8 +31,8 @@ public class KZWizardMissile : KZMonsterArrow {
         Vector3 player = _targetTRS.position;
         player.y += 0.14f;
         player -= mon;
-        float monPlayerDeistance = (player.x * player.x) + (player.y * player.y);
-        if (_radius >= monPlayerDeistance)
+        float sqrDistance = (player.x * player.x) + (player.y * player.y);
+        if (_radius >= sqrDistance)
         {
             int attack = (int)(_mon._monsterData.ATT * 1.1f);
             ZGPlayer.player.Damage(attack, _mon, gameObject);

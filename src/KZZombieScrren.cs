@@ -28,10 +28,10 @@ public class KZZombieScrren : MonoBehaviour
 			SpriteRenderer sprite = _spriteRendererDraw[UnityEngine.Random.Range(0, _spriteRendererDraw.Count)];
 			sprite.gameObject.SetActive(true);
 			sprite.color = Color.white;
-			TweenAlpha alpha1 = sprite.GetComponent<TweenAlpha>();
-			alpha1.ResetToBeginning();
-			alpha1.PlayForward();
-			alpha1.enabled = true;
+			TweenAlpha tweenAlpha = sprite.GetComponent<TweenAlpha>();
+			tweenAlpha.ResetToBeginning();
+			tweenAlpha.PlayForward();
+			tweenAlpha.enabled = true;
 		}
 	}
 

@@ -111,7 +111,7 @@ public class ZGBlock : MonoBehaviour
 
 		if( _isHideBlock == true )
 		{
-			HIde();
+			Hide();
 		}
 	}
 
@@ -125,7 +125,7 @@ public class ZGBlock : MonoBehaviour
 		if (_isBossStart)
 		{
 			Transform PennantBoss = ZGDataContainer.GetPrefab("Pennant_BOSS");
-			MakePannant(PennantBoss,0.2f);
+			MakePennant(PennantBoss,0.2f);
 		}
 
 		if (_pattern != null && _pennantstart == null)
@@ -137,13 +137,13 @@ public class ZGBlock : MonoBehaviour
 					Transform prefab = ZGDataContainer.GetPrefab("Pennant_START");			
 					if(_right != null)
 					{
-						_pennantstart = MakePannant (prefab,0.2f);
+						_pennantstart = MakePennant (prefab,0.2f);
 						_pennantstart.localEulerAngles = Vector3.zero;	
 					}
 					
 					if(_left != null)
 					{
-						_pennantstart = MakePannant (prefab,0.2f);
+						_pennantstart = MakePennant (prefab,0.2f);
 						_pennantstart.localEulerAngles = Vector3.up * 180f;	
 					}
 				}
@@ -163,17 +163,17 @@ public class ZGBlock : MonoBehaviour
 		}
 	}
 
-	private Transform MakePannant(Transform pannantPrefab,float z)
+	private Transform MakePennant(Transform pennantPrefab,float z)
 	{
-		if( pannantPrefab != null )
+		if( pennantPrefab != null )
 		{
-			Transform newTRS = GameObject.Instantiate(pannantPrefab) as Transform;
+			Transform newTRS = GameObject.Instantiate(pennantPrefab) as Transform;
 			if( newTRS != null )
 			{
 				newTRS.parent = _spriteRenderer.transform;
-				Vector3 scale = Vector3.zero;
-				scale.z = z;
-				newTRS.localPosition = scale;
+				Vector3 localPos = Vector3.zero;
+				localPos.z = z;
+				newTRS.localPosition = localPos;
 				newTRS.localScale = Vector3.one;
 			}
 			return newTRS;			
@@ -332,13 +332,13 @@ public class ZGBlock : MonoBehaviour
 						blockPattern = ZGBlockManager.MakeNextPattern(_pattern._lastBlockList[0], map, stage);
 						if (blockPattern == null) 
 						{				
-							ZGUIManager.OnOpeEndPopup(true);
+							ZGUIManager.OnOpenEndPopup(true);
 						}
 					}
 					else
 					{					
 						// ゲームクリア : ボスマップクリアだから正常だ。
-						ZGUIManager.OnOpeEndPopup(true);
+						ZGUIManager.OnOpenEndPopup(true);
 					}
 				}
 			}
@@ -454,7 +454,7 @@ public class ZGBlock : MonoBehaviour
 		case BLOCK_TYPE.STRONG:
 			break;
 		case BLOCK_TYPE.WEAK:
-			SetSanake(_child);
+			SetShake(_child);
 			break;
 		}		
 	}
@@ -462,7 +462,7 @@ public class ZGBlock : MonoBehaviour
 	#endregion [ Drop Event ]
 
 	//	블락이 무너지기 이벤트 처리
-	public void SetSanake(Transform target)
+	public void SetShake(Transform target)
 	{
 		if( target == null )
 		{
@@ -475,10 +475,10 @@ public class ZGBlock : MonoBehaviour
 		_tweenPos.to = Vector3.left * 0.006f;
 		_tweenPos.ignoreTimeScale = false;
 
-		StartCoroutine( BlockSnakeUpdate(target) );
+		StartCoroutine( BlockShakeUpdate(target) );
 	}
 
-	private IEnumerator BlockSnakeUpdate(Transform target)
+	private IEnumerator BlockShakeUpdate(Transform target)
 	{
 		// WEAK블럭 색 꾸미기
 		if(_blockType == BLOCK_TYPE.WEAK)
@@ -510,7 +510,7 @@ public class ZGBlock : MonoBehaviour
 			pos = Camera.main.WorldToViewportPoint( _child.position );
 
 			// 플레이어가 현재 블락 위에 있을경우
-			if( ZGBlockManager._currentBlock == this && ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
+			if( ZGBlockManager._currentBlock == this && ZGPlayer.player._characterState == CHARACTER_STATE_TYPE.LIFE)
 			{
 				ZGPlayer.player.SetState(100);
 			}
@@ -773,7 +773,7 @@ public class ZGBlock : MonoBehaviour
 		_monsterTRS = null;
 		
 		// Monster Groups
-		ZGExcelData_Monster[] monsters = ZGDataContainer.GetAttakerGroup(map, stage);
+		ZGExcelData_Monster[] monsters = ZGDataContainer.GetAttackerGroup(map, stage);
 		ZGExcelData_Monster data = null;
 		if( monsters != null && monsters.Length > 0 )
 		{
@@ -827,7 +827,7 @@ public class ZGBlock : MonoBehaviour
 	}
 
 	// Hide Block
-	public void HIde()
+	public void Hide()
 	{
 		if( _isHideBlock == true )
 		{

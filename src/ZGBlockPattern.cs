@@ -34,7 +34,7 @@ public class ZGBlockPattern : MonoBehaviour
 		{
 			if( _blockList[cur] != null )
 			{
-				_blockList[cur].HIde();
+				_blockList[cur].Hide();
 			}
 		}
 	}

@@ -16,7 +16,7 @@ public class ZGCharacter : MonoBehaviour
 	public ANIMATION_TYPE _STATE_TYPE;
 
 	[HideInInspector]
-	public CHARACTER_STATE_TYPE _charaterType;
+	public CHARACTER_STATE_TYPE _characterState;
 
 	protected delegateStateUpdate _stateUpdate;
 

@@ -34,10 +34,10 @@ public class ZGCloud : MonoBehaviour {
 		gameObject.SetActive(true);
 		_isPlay = true;
 
-		StartCoroutine( PosChecekCoroutine() );
+		StartCoroutine( PosCheckCoroutine() );
 	}
 
-	private IEnumerator PosChecekCoroutine()
+	private IEnumerator PosCheckCoroutine()
 	{
 		while( true )
 		{

@@ -7,11 +7,11 @@ public class ZGCloudManager : MonoBehaviour {
     public Sprite[] _darkSprites;
     public float[] _moveSpd;
     public Vector3[] _directions;
-    public static ZGCloudManager _instatnce = null;
+    public static ZGCloudManager _instance = null;
     public void Awake()
     {
         // 싱글톤을 위한 인스턴스 설정
-        _instatnce = this;
+        _instance = this;
 
         _thisTRS = transform;
         _childlist.Clear();
@@ -37,12 +37,12 @@ public class ZGCloudManager : MonoBehaviour {
         Vector3 min = Vector3.zero;
         Vector3 max = new Vector3(0.5f, 0.5f);
         int cloudCnt = Random.Range(2, 5);
-        CludMake(cloudCnt, min, max);
+        CloudMake(cloudCnt, min, max);
 
         StartCoroutine(CloudMakeCoroutine());
     }
 
-    private void CludMake(int count, Vector2 min, Vector2 max)
+    private void CloudMake(int count, Vector2 min, Vector2 max)
     {
         for (int i = 0; i < count; i++)
         {
@@ -70,7 +70,7 @@ public class ZGCloudManager : MonoBehaviour {
                 Vector3 min = new Vector3(-0.5f, 1f);
                 Vector3 max = new Vector3(0.5f, 1.2f);
                 int cloudCnt = Random.Range(2, 5);
-                CludMake(cloudCnt, min, max);
+                CloudMake(cloudCnt, min, max);
             }
 
             yield return new WaitForSeconds(Random.Range(2, 10));

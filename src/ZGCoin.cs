@@ -19,7 +19,7 @@ public class ZGCoin : ZGCharacter
 			{
 				_animator.SetInteger("Change",0);
 			}
-			else if(isSliver)// 은 10 50 
+			else if(isSilver)// 은 10 50 
 			{
 				_animator.SetInteger("Change",1);
 			}
@@ -39,7 +39,7 @@ public class ZGCoin : ZGCharacter
 		get{ return _coinCount <= 10;}
 	}
 
-	bool isSliver
+	bool isSilver
 	{
 		get{ return _coinCount < 50;}
 	}
@@ -62,7 +62,7 @@ public class ZGCoin : ZGCharacter
 			{
 				_animator.SetInteger("Change",100);
 			}
-			else if(isSliver)// 은 10 50 
+			else if(isSilver)// 은 10 50 
 			{
 				_animator.SetInteger("Change",101);
 			}

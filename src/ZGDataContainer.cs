@@ -214,7 +214,7 @@ public static class ZGDataContainer
         return _monsterGroups[map - 1];
     }
 
-    public static ZGExcelData_Monster[] GetAttakerGroup(int map, int stage)
+    public static ZGExcelData_Monster[] GetAttackerGroup(int map, int stage)
     {
         return _attackerGroups[map - 1];
     }
@@ -280,9 +280,9 @@ public static class ZGDataContainer
         return _cartoon.GetData();
     }
 
-    public static KZAttendEven1Data[] AttendEvent1Data(int lotation)
+    public static KZAttendEven1Data[] AttendEvent1Data(int rotation)
     {
-        return _attendEvent1.GetData(lotation);
+        return _attendEvent1.GetData(rotation);
     }
 
     public static KZSvDarkShopData[] GetDarkShopData()

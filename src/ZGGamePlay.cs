@@ -41,7 +41,7 @@ public class ZGGamePlay : MonoBehaviour
 
 		KZPlayerInfoUI.OnChangeUI((ScreenOrientation)PlayerPrefs.GetInt("ScrreenMode", 3) != ScreenOrientation.Portrait);
 		_background.Change();
-		ZGCloudManager._instatnce.Play();
+		ZGCloudManager._instance.Play();
 
 		_cameraTRS.position = ZGPlayer.player.cachedTransform.position + _cameraOffset;
 	}

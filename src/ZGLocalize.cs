@@ -3,12 +3,12 @@ using UnityEngine;
 
 public static class ZGLocalize
 {
-    public static SystemLanguage MyLanguge = SystemLanguage.English;
+    public static SystemLanguage MyLanguage = SystemLanguage.English;
 
     static Dictionary<string, Dictionary<string, object>> _table;
 
     /// <summary>
-    /// Resources/Excel/Localize.csv 의 key 행에서 MyLanguge 열(KOR, TPE, JPN, USA). 빈 칸은 USA.
+    /// Resources/Excel/Localize.csv 의 key 행에서 MyLanguage 열(KOR, TPE, JPN, USA). 빈 칸은 USA.
     /// </summary>
     public static string Text(string key)
     {
@@ -29,7 +29,7 @@ public static class ZGLocalize
 
     static string Column()
     {
-        switch (MyLanguge)
+        switch (MyLanguage)
         {
             case SystemLanguage.Korean: return "KOR";
             case SystemLanguage.ChineseTraditional: return "TPE";

@@ -29,7 +29,7 @@ public class ZGMissile : MonoBehaviour {
 
         if (missile_length >= length)
         {
-            if (ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
+            if (ZGPlayer.player._characterState == CHARACTER_STATE_TYPE.LIFE)
             {
                 if (!ZGPlayer.player.TEST_MODE)
                 {

@@ -114,7 +114,7 @@ public class ZGMonster : ZGCharacter
 		float recorveryHp = damage * KZPlayerData.GetInstance().PlayerCharacter.GetSkillValue(ITEM_SKILL.HP_ABSO);
 		if (recorveryHp >= 0.001f)
 		{
-			ZGPlayer.player.RecorveryHP (recorveryHp);
+			ZGPlayer.player.RecoverHP (recorveryHp);
 		}
 		
 		// 카운터 공격
@@ -281,19 +281,19 @@ public class ZGMonster : ZGCharacter
 		if(_weaponTR != null)
 		{
 			// 인스턴스 생성
-			KZMonsterArrow _missileManager = KZUTIL.Instantiate<KZMonsterArrow>(_weaponTR, null);
+			KZMonsterArrow arrow = KZUTIL.Instantiate<KZMonsterArrow>(_weaponTR, null);
 
-			if(_missileManager != null)
+			if(arrow != null)
 			{
 				// 원거리 몬스터 붙은 곳 높이 조절
 				Vector3 v = _thisTRS.position;
 				v.y += _monsterData.HP_Offset_Y * 0.2f;
-				_missileManager.transform.position = v;
+				arrow.transform.position = v;
 
 				// 사이즈 조정
-				_missileManager.transform.localScale = Vector3.one * 0.5f;
+				arrow.transform.localScale = Vector3.one * 0.5f;
 
-				_missileManager.Init(ZGPlayer.player.cachedTransform, this);
+				arrow.Init(ZGPlayer.player.cachedTransform, this);
 			}
 		}
 	}

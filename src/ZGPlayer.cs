@@ -273,7 +273,7 @@ public class ZGPlayer : ZGCharacter
             float value = KZPlayerData.GetInstance().PlayerCharacter.MaxHP * KZPlayerData.GetInstance().PlayerCharacter.GetSkillValue(ITEM_SKILL.HP_REV);
             if(value > 0.001f)
             {
-                RecorveryHP(value);
+                RecoverHP(value);
             }
 			_regenTime = 0f;
 		}
@@ -282,7 +282,7 @@ public class ZGPlayer : ZGCharacter
 	private void FixedUpdate()
 	{
 		float _tspeed = (1f - _characterDirectionTRS.GetComponent<Rigidbody2D>().velocity.y) * 0.5f;
-		if (_charaterType != CHARACTER_STATE_TYPE.LIFE) {
+		if (_characterState != CHARACTER_STATE_TYPE.LIFE) {
 			_thisTRS.position = Vector3.Lerp (_thisTRS.position, _endPos, _tspeed);
 		} else {
 			JumpFixedUpdate ();
@@ -335,7 +335,7 @@ public class ZGPlayer : ZGCharacter
 
 					if( KZPlayerData.GetInstance().PlayerCharacterType == enumKZCHARACTER.ZAG)
 					{
-						ZagDobbleAttack();
+						ZagDoubleAttack();
 					}
 
 					_endPos = ZGBlockManager.BeforeMove(this,_isLeft);
@@ -376,7 +376,7 @@ public class ZGPlayer : ZGCharacter
 
 	}
 
-	void ZagDobbleAttack()
+	void ZagDoubleAttack()
 	{
 		ZGBlock select = _isLeft ? ZGBlockManager._currentBlock._leftScript : ZGBlockManager._currentBlock._rightScript;
 		if(select != null && select._monsterTRS != null)
@@ -388,7 +388,7 @@ public class ZGPlayer : ZGCharacter
 
 	void JumpCheck()
 	{
-		if(_charaterType != CHARACTER_STATE_TYPE.LIFE)
+		if(_characterState != CHARACTER_STATE_TYPE.LIFE)
 			return ;
 
 		float _dist = Vector3.Distance(_thisTRS.position,_endPos);
@@ -440,7 +440,7 @@ public class ZGPlayer : ZGCharacter
 		isLeft = _keyReverseTime > 0f ? !isLeft : isLeft;
 		if(_isJump == false)
 		{
-			if(_charaterType != CHARACTER_STATE_TYPE.LIFE || _isAction == true ||
+			if(_characterState != CHARACTER_STATE_TYPE.LIFE || _isAction == true ||
 			  ZGUIManager._instance._clearDefeatpopup.gameObject.activeSelf == true)
 				return;
 
@@ -490,8 +490,8 @@ public class ZGPlayer : ZGCharacter
 
 	public override void SetState(int dieType)
     {
-		_charaterType = (CHARACTER_STATE_TYPE)dieType;
-		switch(_charaterType )
+		_characterState = (CHARACTER_STATE_TYPE)dieType;
+		switch(_characterState )
 		{
 		default: _stateUpdate = null; break;
 		case CHARACTER_STATE_TYPE.LIFE : // life
@@ -657,7 +657,7 @@ public class ZGPlayer : ZGCharacter
 	{
 		if(ZGBlockManager._stageType == STAGE_TYPE.Invisi || ZGBlockManager._stageType == STAGE_TYPE.Time)
 		{
-			ZGUIManager.OnOpeEndPopup(false);
+			ZGUIManager.OnOpenEndPopup(false);
 			return;
 		}
 
@@ -702,7 +702,7 @@ public class ZGPlayer : ZGCharacter
 				}
 			}else
 			{
-				ZGUIManager.OnOpeEndPopup(false);
+				ZGUIManager.OnOpenEndPopup(false);
 			}
 		}else
 		{
@@ -730,7 +730,7 @@ public class ZGPlayer : ZGCharacter
     {
         Vector3 _ppos = player.cachedTransform.position;
         float _posz = _ppos.z;
-        if(_charaterType == CHARACTER_STATE_TYPE.DROP_DIE)
+        if(_characterState == CHARACTER_STATE_TYPE.DROP_DIE)
         {
             _posz -= 1f;
         }
@@ -883,7 +883,7 @@ public class ZGPlayer : ZGCharacter
 
 	public void Damage(int damage, ZGMonster mon, GameObject thisObj)
 	{
-		if(_charaterType != CHARACTER_STATE_TYPE.LIFE
+		if(_characterState != CHARACTER_STATE_TYPE.LIFE
 		   || _isBlinkMode == true)
 			return ;
     
@@ -962,7 +962,7 @@ public class ZGPlayer : ZGCharacter
 		ZGPlayerDamage.OnDamage(_thisTRS, (int)damage, false,damagePrefabName);
 		KZPlayerInfoUI.Refresh();
 
-		if(KZPlayerData.GetInstance().PlayerCharacter.HP <= 0 &&_charaterType == CHARACTER_STATE_TYPE.LIFE)
+		if(KZPlayerData.GetInstance().PlayerCharacter.HP <= 0 &&_characterState == CHARACTER_STATE_TYPE.LIFE)
 		{
 			SetState((int)CHARACTER_STATE_TYPE.TIME_DIE);
 		}else
@@ -1052,7 +1052,7 @@ public class ZGPlayer : ZGCharacter
 
 	public void PushBack(int count, int max = 1)
     {
-		StartCoroutine(PubhBackJumpCheck(count,max));
+		StartCoroutine(PushBackJumpCheck(count,max));
     }
 	public void Push(int count,int max)
 	{
@@ -1077,7 +1077,7 @@ public class ZGPlayer : ZGCharacter
 		}
 
 	}
-	IEnumerator PubhBackJumpCheck(int count,int max)
+	IEnumerator PushBackJumpCheck(int count,int max)
 	{
 		while(player._isJump == true)
 		{
@@ -1086,7 +1086,7 @@ public class ZGPlayer : ZGCharacter
 		Push(count,max);
 	}
 
-	public void RecorveryHP(float recoveryHP)
+	public void RecoverHP(float recoveryHP)
 	{
 		if(KZPlayerData.GetInstance() != null && KZPlayerData.GetInstance().PlayerCharacter != null)
 		{

@@ -35,7 +35,7 @@ public class ZGTrap : MonoBehaviour {
             {
                 if (!ZGPlayer.player._isJump)
                 {
-                    if (ZGPlayer.player._charaterType == CHARACTER_STATE_TYPE.LIFE)
+                    if (ZGPlayer.player._characterState == CHARACTER_STATE_TYPE.LIFE)
                     {
                         if (ZGBlockManager._currentBlock._thisTRS == _thisTRS.parent.parent)
                         {

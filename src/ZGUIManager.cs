@@ -6,7 +6,7 @@ public class ZGUIManager : MonoBehaviour
 {
 	public static ZGUIManager		_instance		=	null;
 	private KZEatMode 				_eatModeUI		=	null;
-	private KZWaterModeUI 			_waterodeUI		=	null;
+	private KZWaterModeUI 			_waterModeUI		=	null;
 
 	public KZClearDefeat 	_clearDefeatpopup;
 	public GameObject 		_pauseObject;
@@ -72,7 +72,7 @@ public class ZGUIManager : MonoBehaviour
 		KZPause.Clk_Pause();
 	}
 
-	public static void OnOpeEndPopup(bool isClear)
+	public static void OnOpenEndPopup(bool isClear)
 	{
 		_instance.DynamicOnOffObject(false);
 		_instance._clearDefeatpopup.OpenEndPopup(isClear);
@@ -134,17 +134,17 @@ public class ZGUIManager : MonoBehaviour
 
 	public void OnWaterModeUI(bool isOpen, KZWaterDropScript waterDropScript)
 	{
-		if(_waterodeUI == null)
+		if(_waterModeUI == null)
 		{
 			Transform prefab = ZGDataContainer.GetPrefab("WaterModeUI");
 			if(prefab != null)
 			{
-				_waterodeUI = KZUTIL.Instantiate<KZWaterModeUI>(prefab, _eatModeParentUI);
+				_waterModeUI = KZUTIL.Instantiate<KZWaterModeUI>(prefab, _eatModeParentUI);
 			}
 		}
-		if(_waterodeUI != null)
+		if(_waterModeUI != null)
 		{
-			_waterodeUI.Init(waterDropScript);
+			_waterModeUI.Init(waterDropScript);
 		}
 	}
 

@@ -8,12 +8,12 @@ public class DataTests : GameTest
 	{
 		try
 		{
-			ZGLocalize.MyLanguge = SystemLanguage.ChineseTraditional;
+			ZGLocalize.MyLanguage = SystemLanguage.ChineseTraditional;
 			Assert.Equal("OK", ZGLocalize.Text("ID_OK"));
 		}
 		finally
 		{
-			ZGLocalize.MyLanguge = SystemLanguage.English;
+			ZGLocalize.MyLanguage = SystemLanguage.English;
 		}
 	}
 }

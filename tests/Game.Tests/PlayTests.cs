@@ -236,7 +236,7 @@ public class PlayTests : GameTest
 		Play(1, 1);
 		Zig.HP = 18;
 		Run(Info + "Clk_Left", "wait 3");
-		Assert.Equal(new object[] { "Start", 9, CHARACTER_STATE_TYPE.LIFE }, new object[] { At.name, Zig.HP, ZGPlayer.player._charaterType });
+		Assert.Equal(new object[] { "Start", 9, CHARACTER_STATE_TYPE.LIFE }, new object[] { At.name, Zig.HP, ZGPlayer.player._characterState });
 		Assert.False(Ended);
 		Run(Info + "Clk_Left", "wait 3");
 		Assert.Contains("_messageSprite [defeat]", Run("screen " + End));
@@ -251,7 +251,7 @@ public class PlayTests : GameTest
 		Assert.Contains("Damage_Player(Clone) \"4\"", s);
 		Assert.Contains("\"-5\"", s);
 		Run("wait 2");
-		Assert.Equal(new object[] { "Any 2", CHARACTER_STATE_TYPE.LIFE }, new object[] { At.name, ZGPlayer.player._charaterType });
+		Assert.Equal(new object[] { "Any 2", CHARACTER_STATE_TYPE.LIFE }, new object[] { At.name, ZGPlayer.player._characterState });
 	}
 
 	[Fact]
