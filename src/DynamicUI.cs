@@ -223,7 +223,7 @@ public class KZHourglassProcess
 		if(ZGBlockManager._stageType == STAGE_TYPE.Invisi || ZGBlockManager._stageType == STAGE_TYPE.Time)
 		{
 			_starCount = 0;
-			ZGPlayer.player.SetState(103);
+			ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.TIME_DIE);
 			return;
 		}
 
@@ -258,14 +258,14 @@ public class KZHourglassProcess
 					break;
 				case 0:
 					{
-						ZGPlayer.player.SetState(103);
+						ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.TIME_DIE);
 					}
 					break;
 			}
 		}
 		else
 		{
-			ZGPlayer.player.SetState(103);
+			ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.TIME_DIE);
 		}
 
 

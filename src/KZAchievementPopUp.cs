@@ -73,8 +73,7 @@ public class KZAchievementPopUp : MonoBehaviour
 
     public void TweenEffect(GameObject obj)
     {
-        TweenTransform[] ttr = new TweenTransform[2];
-        ttr = obj.GetComponents<TweenTransform>();
+        TweenTransform[] ttr = obj.GetComponents<TweenTransform>();
 
         for (int i = 0; i < ttr.Length; i++)
         {

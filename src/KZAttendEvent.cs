@@ -13,9 +13,9 @@ public class KZAttendEvent : MonoBehaviour
     KZPlayerData _playerData;
     KZLobby _lobby;
     
-    public AttendEvent1UI[] _attendEvent1UI = new AttendEvent1UI[28];
+    public AttendEvent1UI[] _attendEvent1UI = new AttendEvent1UI[KZPlayerData_Player.AttendDays];
     
-    KZAttendEven1Data[] _list = new KZAttendEven1Data[28]; 
+    KZAttendEven1Data[] _list = new KZAttendEven1Data[KZPlayerData_Player.AttendDays]; 
     
     string today = string.Empty;
     string attendDate = string.Empty;

@@ -235,7 +235,7 @@ public class KZBossMonster : ZGMonster
     {
         this._isSkill = false;
 
-        ChangeAnimation(0);
+        ChangeAnimation((int)ANIMATION_TYPE.IDLE);
         _characterDirectionTRS.localRotation = ZGCharacter.Right;
     }
 
@@ -297,7 +297,7 @@ public class KZBossMonster : ZGMonster
         if (this._attackTime > this._monsterData.ASPD)
         {
             this._attackTime = 0f;
-            this.ChangeAnimation(1001);
+            this.ChangeAnimation((int)ANIMATION_TYPE.BOSS_NORMAL_ATTACK);
         }
     }
 
@@ -305,7 +305,7 @@ public class KZBossMonster : ZGMonster
 	{
         ZGPlayer.player.SetAction(true);
 		this._STATE_TYPE = ANIMATION_TYPE.BOSS_BACK;
-		_animator.SetInteger ("Change", 1003);
+		_animator.SetInteger ("Change", (int)ANIMATION_TYPE.BOSS_BACK);
 	} // skill back moving animation set
 
 	void Call_SkyBack()

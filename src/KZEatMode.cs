@@ -59,7 +59,7 @@ public class KZEatMode : MonoBehaviour {
             if ( ZGPlayer.player.ObjectDamage((int)Mathf.Max(damage , 1) ))
             {
                 //죽음
-                ZGPlayer.player.SetState(100);       
+                ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.BLOCK_DIE);       
             }
         }
     }

@@ -95,7 +95,7 @@ public class KZExcelLoader_BossSKill : ZKCSVReader
             item.AnimationName = data[i]["Animation"].ToString();
             item.BackMoving = data[i]["BackMoving"].ToString().ToUpper().Equals("O") ? true : false;
             item.PlayValue = float.Parse(string.IsNullOrEmpty(data[i]["PlayValue"].ToString()) ? "0" : data[i]["PlayValue"].ToString());
-            item.RePlay = data[i]["RePlay"].ToString().ToUpper().ToString().Equals("O") ? true : false;
+            item.RePlay = data[i]["RePlay"].ToString().ToUpper().Equals("O") ? true : false;
             item.CoolTime = (float)double.Parse(data[i]["CoolTime"].ToString());
             item.Distance = (float)double.Parse(data[i]["Distance"].ToString());
             _bossSkillDataList.Add(item);

@@ -80,8 +80,6 @@ public class KZHelp : MonoBehaviour {
     public UILabel level_event;
     public UILabel level_boss;
 
-    static Dictionary<string, int> jz;
-
     // Use this for initialization
     void Start ()
     {

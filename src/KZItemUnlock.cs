@@ -72,8 +72,7 @@ public class KZItemUnlock : MonoBehaviour
 
     public void TweenEffect(GameObject obj)
     {
-        TweenTransform[] components = new TweenTransform[2];
-        components = obj.GetComponents<TweenTransform>();
+        TweenTransform[] components = obj.GetComponents<TweenTransform>();
 
         for (int i = 0; i < components.Length; i++)
         {
@@ -89,8 +88,7 @@ public class KZItemUnlock : MonoBehaviour
 
     IEnumerator MoveUpStart()
     {
-        YieldInstruction yieldInstruction = new WaitForSeconds(3f);
-        yield return yieldInstruction;
+        yield return new WaitForSeconds(3f);
 
         _updateFunc = MoveUpExe;
         pos = TweenTrs.transform.position;

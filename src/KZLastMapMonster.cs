@@ -23,7 +23,7 @@ public class KZLastMapMonster : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		string ctrlName = KZPlayerData.GetInstance().PlayerCharacterType == 0 ? this.ctrlName[Random.Range(2,4)] : this.ctrlName[Random.Range(0,2)];
+		string ctrlName = KZPlayerData.GetInstance().PlayerCharacterType == enumKZCHARACTER.ZIG ? this.ctrlName[Random.Range(2,4)] : this.ctrlName[Random.Range(0,2)];
 		_animator.runtimeAnimatorController = ZGDataContainer.GetRuntimeAnimatorController(ctrlName);
 
 		GameObject obj = GameObject.FindWithTag("BossMonster");

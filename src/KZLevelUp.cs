@@ -61,8 +61,7 @@ public class KZLevelUp : MonoBehaviour
 
     public void TweenEffect(GameObject obj)
     {
-        TweenTransform[] components = new TweenTransform[2];
-        components = obj.GetComponents<TweenTransform>();
+        TweenTransform[] components = obj.GetComponents<TweenTransform>();
 
         for (int i = 0; i < components.Length; i++)
         {
@@ -78,8 +77,7 @@ public class KZLevelUp : MonoBehaviour
 
     IEnumerator MoveUpStart()
     {
-        YieldInstruction yieldInstruction = new WaitForSeconds(3f);
-        yield return yieldInstruction;
+        yield return new WaitForSeconds(3f);
 
         _updateFunc = MoveUpExe;
         pos = LevelUpTweenTrs.transform.position;

@@ -283,17 +283,17 @@ public class KZLobby : MonoBehaviour
 		string lastFreeCoinDate = PlayerPrefs.GetString ("FreeCoinDate");
 
 		if (today != lastFreeCoinDate) {
-			KZFreeCoinTime._instance.freeCoin = 200;
+			KZFreeCoinTime._instance.freeCoin = KZFreeCoinTime.defaultCoin;
 		}
 
 		_playerData.TakeIngredient (enumKZSellType.COIN, KZFreeCoinTime._instance.freeCoin);
 		_character.SetQuestAdd (QUEST_TYPE.GET_FREE_TIME, null);
-		KZFreeCoinTime.time = 1800;
+		KZFreeCoinTime.time = KZFreeCoinTime.DefaultTime;
 		KZFreeCoinTime._instance.paused = false;
 		KZUIEffect.instance.FreeCoinTime (null, false);
 		CreateRewordPrefab (enumKZSellType.COIN, KZFreeCoinTime._instance.freeCoin);
 
-		KZFreeCoinTime._instance.freeCoin += 50;
+		KZFreeCoinTime._instance.freeCoin += KZFreeCoinTime.incCoin;
 		PlayerPrefs.SetString ("FreeCoinDate", today);
 	}
 	public void Clk_OPtion()

@@ -86,7 +86,7 @@ public class KZLobby_Character : KZLobby_Base {
 						lastStage = chars[i].LastStage.ToString();
 					}
 
-					if( (object)chars[i] == (object)zigChar ) {
+					if( chars[i] == zigChar ) {
 						zigLevel.text = stat.LEVEL.ToString();
 						zigStage.text = lastMap +"-"+ lastStage;
 						zigPlayTime.text = chars[i].LastLogin;

@@ -151,7 +151,7 @@ public class KZLobby_Map : KZLobby_Base
         _map = _character.GetMap(map - 1);  //_map을 선택된 맵으로 설정
         if (_map != null)   // Save Data에 Map이 있을 경우
         {
-            for (int i = 1; i <= 10; i++)   // 1 ~ 10 스테이지까지 상태를 표시해준다.
+            for (int i = 1; i <= KZSvMap.STAGE_COUNT; i++)   // 1 ~ 10 스테이지까지 상태를 표시해준다.
             {
                 _stage = _map.GetStage(i - 1);
                 if (_stage.Clear)

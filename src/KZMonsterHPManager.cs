@@ -87,7 +87,7 @@ public class ZGMonsterHPManager : MonoBehaviour
 		
 		if(prefab != null)
 		{
-			Transform cached = (Transform)(GameObject.Instantiate(prefab));
+			Transform cached = GameObject.Instantiate(prefab);
 			
 			cached.parent = _instance.transform;
 			cached.localScale = Vector3.one;
@@ -102,8 +102,8 @@ public class ZGMonsterHPManager : MonoBehaviour
 	{
 		if(_instance != null)
 		{
-			Vector3 pos2 = _instance._playCamera.WorldToViewportPoint(pos);
-			return _instance._uiCamera.ViewportToWorldPoint(pos2);	
+			Vector3 viewPos = _instance._playCamera.WorldToViewportPoint(pos);
+			return _instance._uiCamera.ViewportToWorldPoint(viewPos);	
 		}
 		
 		return Vector3.zero;
@@ -161,12 +161,10 @@ public class ZGMonsterHpGauge : MonoBehaviour
 
 	void LateUpdate()
 	{
-		bool isOnChild = true;
-
 		if(_target != null)
 		{	
 			bool isOn = IsOnChild(_thisTRS.position);
-			if((isOn == isOnChild) == _childOff)			
+			if(isOn == _childOff)			
 			{			
 				for(int i = 0; i < _thisTRS.childCount; ++i)
 				{
@@ -322,7 +320,7 @@ public class ZGMonsterHpGauge : MonoBehaviour
 			hor = i % 4;
 			vertical = i / 4;
 			
-			Transform cached = (Transform)(GameObject.Instantiate(hpPrefab));
+			Transform cached = GameObject.Instantiate(hpPrefab);
 			cached.parent = transform;
 			cached.localScale = Vector3.one;
 			cached.localPosition = Vector3.zero;
@@ -342,7 +340,7 @@ public class ZGMonsterHpGauge : MonoBehaviour
 		
 		if(hpRestValue > 0.0)
 		{
-			Transform cached = (Transform)(Instantiate(hpPrefab));
+			Transform cached = Instantiate(hpPrefab);
 			cached.parent = transform;
 			cached.localScale = Vector3.one;
 			cached.localPosition = Vector3.zero;

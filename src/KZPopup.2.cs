@@ -47,7 +47,7 @@ public class KZPopup : MonoBehaviour
 			{
 				GameObject popupObject = Resources.Load("Popup UI") as GameObject;
 
-                popupObject = GameObject.Instantiate(popupObject) as GameObject;
+                popupObject = GameObject.Instantiate(popupObject);
                 _instance = popupObject.GetComponent<KZPopup>();
 
                 

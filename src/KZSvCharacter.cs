@@ -68,8 +68,7 @@ public class KZSvCharacter
         {
             if (string.IsNullOrEmpty(_currentMap))
             {
-                int defaultValue = 1;
-                _currentMap = KZEncrypt.SetStr(defaultValue.ToString());
+                _currentMap = KZEncrypt.SetStr("1");
             }
 
             return KZEncrypt.GetInt(_currentMap); 
@@ -83,8 +82,7 @@ public class KZSvCharacter
         {
             if (string.IsNullOrEmpty(_lastMap))
             {
-                int defaultValue = 1;
-                _lastMap = KZEncrypt.SetStr(defaultValue.ToString());
+                _lastMap = KZEncrypt.SetStr("1");
             }
 
             return KZEncrypt.GetInt(_lastMap); 
@@ -101,7 +99,7 @@ public class KZSvCharacter
                 _currentStage = KZEncrypt.SetStr("1");
             }
 
-            return KZEncrypt.GetInt(_currentStage); ;
+            return KZEncrypt.GetInt(_currentStage);
         }
         set { _currentStage = KZEncrypt.SetStr(value.ToString()); }
     }
@@ -114,7 +112,7 @@ public class KZSvCharacter
             {
                 _lastStage = KZEncrypt.SetStr("1");
             }
-            return KZEncrypt.GetInt(_lastStage); ;
+            return KZEncrypt.GetInt(_lastStage);
         }
         set { _lastStage = KZEncrypt.SetStr(value.ToString()); }
     }
@@ -128,7 +126,7 @@ public class KZSvCharacter
                 _currentStageLevel = KZEncrypt.SetStr("1");
             }
 
-            return KZEncrypt.GetInt(_currentStageLevel); ;
+            return KZEncrypt.GetInt(_currentStageLevel);
         }
         set { _currentStageLevel = KZEncrypt.SetStr(value.ToString()); }
     }
@@ -141,7 +139,7 @@ public class KZSvCharacter
             {
                 _lastStageLevel = KZEncrypt.SetStr("1");
             }
-            return KZEncrypt.GetInt(_lastStageLevel); ;
+            return KZEncrypt.GetInt(_lastStageLevel);
         }
         set { _lastStageLevel = KZEncrypt.SetStr(value.ToString()); }
     }
@@ -536,7 +534,7 @@ public class KZSvCharacter
         _itemList[3] = GetItem(enumKZItemType.ARTIFACT1);
         _itemList[4] = GetItem(enumKZItemType.ARTIFACT2);
 
-        return (float)GetValueToType(_itemList, ITEM_SKILL.MAC_DEC);
+        return GetValueToType(_itemList, ITEM_SKILL.MAC_DEC);
     }
 
     public float TotalArrowDefence()
@@ -547,7 +545,7 @@ public class KZSvCharacter
         _itemList[3] = GetItem(enumKZItemType.ARTIFACT1);
         _itemList[4] = GetItem(enumKZItemType.ARTIFACT2);
 
-        return (float)GetValueToType(_itemList, ITEM_SKILL.ARW_DEC);
+        return GetValueToType(_itemList, ITEM_SKILL.ARW_DEC);
     }
 
     public int GetSkillValue100(ITEM_SKILL type)

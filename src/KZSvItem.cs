@@ -259,8 +259,6 @@ public class KZSvItem
             return false;
         }
 
-        int a_evolutionMax = zitem.MAX_GRADE;
-
         if (CurrentGrade == zitem.MAX_GRADE && EnchantValue == 10)
         {
             return true;

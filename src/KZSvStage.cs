@@ -61,7 +61,7 @@ public class KZSvStage
                 _hellGrade = KZEncrypt.SetStr("0");
             }
 
-            return KZEncrypt.GetInt(_hellGrade); ;
+            return KZEncrypt.GetInt(_hellGrade);
         }
         set
         {

@@ -32,7 +32,7 @@ public class KZSvStat
                 _expPoint = KZEncrypt.SetStr("0");
             }
 
-            return KZEncrypt.GetInt(_expPoint); ;
+            return KZEncrypt.GetInt(_expPoint);
         }
         set { _expPoint = KZEncrypt.SetStr(value.ToString()); }
     }
@@ -65,7 +65,7 @@ public class KZSvStat
                 _hitPoint = KZEncrypt.SetStr("0");
             }
 
-            return KZEncrypt.GetInt(_hitPoint); ; 
+            return KZEncrypt.GetInt(_hitPoint); 
         }
         set { _hitPoint = KZEncrypt.SetStr(value.ToString()); }
     }

@@ -38,8 +38,8 @@ public class KZWaterModeUI : KZEatMode
 			_buttonMoveTime = UnityEngine.Random.Range(1.0f, 1.5f);			
 
 			Vector3 pos = Vector3.zero;
-			pos.x = UnityEngine.Random.Range(constChangeSpeed, 0.8f);
-			pos.y = UnityEngine.Random.Range(constChangeSpeed, 0.9f);
+			pos.x = UnityEngine.Random.Range(0.1f, 0.8f);
+			pos.y = UnityEngine.Random.Range(0.1f, 0.9f);
 			_sprite.cachedTransform.position = ZGUIManager._instance._UIcamera.ViewportToWorldPoint(pos);
 		}
 	}
@@ -55,7 +55,7 @@ public class KZWaterModeUI : KZEatMode
 			_waterDrop.Bomb();
 		}
 
-		_progressBar.value = _eatTouchCount / 30.0f;
+		_progressBar.value = _eatTouchCount / ((float)(EatTouchMaxCount));
 		if(_progressBar.value <= 0.3f)
 			_progressBarAlpha.enabled = true;	
 	}

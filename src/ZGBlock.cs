@@ -84,17 +84,17 @@ public class ZGBlock : MonoBehaviour
 
 		if (_left != null)
 		{
-			_leftScript = _left.GetComponent<ZGBlock>() as ZGBlock;
+			_leftScript = _left.GetComponent<ZGBlock>();
 			_leftScript._prevRightScript = this;
 		}
 
 		if (_right != null)
 		{
-			_rightScript = _right.GetComponent<ZGBlock>() as ZGBlock;
+			_rightScript = _right.GetComponent<ZGBlock>();
 			_rightScript._prevLeftScript = this;
 		}
 
-		_pattern = _thisTRS.parent.GetComponent<ZGBlockPattern>() as ZGBlockPattern;
+		_pattern = _thisTRS.parent.GetComponent<ZGBlockPattern>();
 		_initPos = _thisTRS.position;
 
 		_map = KZPlayerData.GetInstance().PlayerCharacter.CurrentMap-1;
@@ -102,7 +102,7 @@ public class ZGBlock : MonoBehaviour
 
 		if( _child != null )
 		{
-			_spriteRenderer = _child.GetComponent<SpriteRenderer>() as SpriteRenderer;
+			_spriteRenderer = _child.GetComponent<SpriteRenderer>();
 
 			// 출력되어야하는 블록 스프라이트을 찾는다.
 			SetNextBlockSprite(_map + 1);		// Array[0] == Map01
@@ -167,7 +167,7 @@ public class ZGBlock : MonoBehaviour
 	{
 		if( pennantPrefab != null )
 		{
-			Transform newTRS = GameObject.Instantiate(pennantPrefab) as Transform;
+			Transform newTRS = GameObject.Instantiate(pennantPrefab);
 			if( newTRS != null )
 			{
 				newTRS.parent = _spriteRenderer.transform;
@@ -512,7 +512,7 @@ public class ZGBlock : MonoBehaviour
 			// 플레이어가 현재 블락 위에 있을경우
 			if( ZGBlockManager._currentBlock == this && ZGPlayer.player._characterState == CHARACTER_STATE_TYPE.LIFE)
 			{
-				ZGPlayer.player.SetState(100);
+				ZGPlayer.player.SetState((int)CHARACTER_STATE_TYPE.BLOCK_DIE);
 			}
 
 			yield return null;
@@ -540,12 +540,12 @@ public class ZGBlock : MonoBehaviour
 
 		if (left != null)
 		{
-			_leftScript = left.GetComponent<ZGBlock>() as ZGBlock;
+			_leftScript = left.GetComponent<ZGBlock>();
 		}
 
 		if (right != null)
 		{
-			_rightScript = right.GetComponent<ZGBlock>() as ZGBlock;
+			_rightScript = right.GetComponent<ZGBlock>();
 		}
 	}
 
@@ -570,7 +570,7 @@ public class ZGBlock : MonoBehaviour
 			tm = ZGDataContainer.GetPrefab("Pike_Trap");
 			break;
 		}
-		_trapTRS = Instantiate(tm) as Transform;
+		_trapTRS = Instantiate(tm);
 		_trapTRS.parent = _child;
 		_trapTRS.localScale = Vector3.one;
 		_trapTRS.localPosition = Vector3.zero;
@@ -582,7 +582,7 @@ public class ZGBlock : MonoBehaviour
 		Transform tm = ZGDataContainer.GetPrefab("Angel_Devil");
 		if( tm != null )
 		{
-			_angelTRS = Instantiate(tm) as Transform;
+			_angelTRS = Instantiate(tm);
 			_angelTRS.parent = _child;
 			_angelTRS.localScale = Vector3.one;
 			_angelTRS.localPosition = Vector3.zero;
@@ -598,7 +598,7 @@ public class ZGBlock : MonoBehaviour
 		Transform tm = ZGDataContainer.GetPrefab("Chest");
 		if( tm != null )
 		{
-			_chestTRS = Instantiate(tm) as Transform;
+			_chestTRS = Instantiate(tm);
 			_chestTRS.parent = _child;
 			_chestTRS.localScale = Vector3.one;
 			_chestTRS.localPosition = Vector3.zero;
@@ -617,7 +617,7 @@ public class ZGBlock : MonoBehaviour
 	{
 		Transform tm = ZGDataContainer.GetPrefab(Name);
 
-		Transform portal = Instantiate(tm) as Transform;
+		Transform portal = Instantiate(tm);
 		portal.parent = _child;
 		portal.localScale = Vector3.one;
 		portal.localPosition = Vector3.zero;
@@ -626,7 +626,7 @@ public class ZGBlock : MonoBehaviour
 	private void MakeCoin()
 	{	
 		Transform tm = ZGDataContainer.GetPrefab("Coin");
-		_coinTRS = Instantiate(tm) as Transform;
+		_coinTRS = Instantiate(tm);
 		_coinTRS.parent = _child;
 		_coinTRS.localScale = Vector3.one;
 		_coinTRS.localPosition = Vector3.zero;
@@ -650,7 +650,7 @@ public class ZGBlock : MonoBehaviour
 			Transform tm = ZGDataContainer.GetPrefab("Monster");
 			if (tm != null)
 			{
-				_monsterTRS = Instantiate(tm) as Transform;
+				_monsterTRS = Instantiate(tm);
 				_monsterTRS.parent = _thisTRS;
 				_monsterTRS.localScale = Vector3.one;
 				_monsterTRS.localPosition = Vector3.zero;
@@ -689,7 +689,7 @@ public class ZGBlock : MonoBehaviour
 			Transform tm = ZGDataContainer.GetPrefab("Monster");
 			if (tm != null)
 			{
-				_monsterTRS = Instantiate(tm) as Transform;
+				_monsterTRS = Instantiate(tm);
 				_monsterTRS.parent = _thisTRS;
 				_monsterTRS.localScale = Vector3.one;
 				_monsterTRS.localPosition = Vector3.zero;
@@ -706,7 +706,7 @@ public class ZGBlock : MonoBehaviour
 		Transform tm = ZGDataContainer.GetPrefab("Monster_LastMap");
 		if( tm != null )
 		{
-			Transform spe = Instantiate(tm) as Transform;
+			Transform spe = Instantiate(tm);
 			spe.parent = _thisTRS;
 			spe.localScale = Vector3.one;
 			spe.localPosition = Vector3.zero;
@@ -731,7 +731,7 @@ public class ZGBlock : MonoBehaviour
 			Transform tm = ZGDataContainer.GetPrefab("Monster");
 			if (tm != null)
 			{
-				_monsterTRS = Instantiate(tm) as Transform;
+				_monsterTRS = Instantiate(tm);
 				_monsterTRS.parent = _thisTRS;
 				_monsterTRS.localScale = Vector3.one;
 				_monsterTRS.localPosition = Vector3.zero;
@@ -757,7 +757,7 @@ public class ZGBlock : MonoBehaviour
 			Transform tm = ZGDataContainer.GetPrefab("BossMonster_TEST");
 			if (tm != null)
 			{
-				_monsterTRS = Instantiate(tm) as Transform;
+				_monsterTRS = Instantiate(tm);
 				_monsterTRS.parent = _thisTRS;
 				_monsterTRS.localScale = Vector3.one;
 				_monsterTRS.localPosition = Vector3.zero;
@@ -784,7 +784,7 @@ public class ZGBlock : MonoBehaviour
 			Transform tm = ZGDataContainer.GetPrefab("Monster_Attakcer");
 			if (tm != null)
 			{
-				_monsterTRS = Instantiate(tm) as Transform;
+				_monsterTRS = Instantiate(tm);
 				_monsterTRS.parent = _thisTRS;
 				_monsterTRS.localScale = Vector3.one;
 				_monsterTRS.localPosition = Vector3.zero;

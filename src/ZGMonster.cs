@@ -181,7 +181,7 @@ public class ZGMonster : ZGCharacter
 			Transform _coinTR = ZGDataContainer.GetPrefab("Coin");
 			if(_coinTR != null)
 			{
-				Transform ob = (Transform)Instantiate(_coinTR);
+				Transform ob = Instantiate(_coinTR);
 				ZGPlayer.player._currentCoin = ob.GetComponent<ZGCoin>();
 				ZGPlayer.player.ActionCoin(_monsterData.COIN, true);
 			}
@@ -270,7 +270,7 @@ public class ZGMonster : ZGCharacter
 		{
 			_attackTime = 0;
 
-			ChangeAnimation(100);
+			ChangeAnimation((int)ANIMATION_TYPE.MONSTER_ATTACK);
 		}
 	}
 

@@ -472,7 +472,7 @@ public class ZGPlayer : ZGCharacter
 	{
 		if(target != null)
 		{
-			Transform _h = Transform.Instantiate(_hitEffect) as Transform;
+			Transform _h = Transform.Instantiate(_hitEffect);
 			if(_h != null)
 			{
 				Vector3 _spos = target.position;
@@ -488,9 +488,9 @@ public class ZGPlayer : ZGCharacter
 		}
 	}
 
-	public override void SetState(int dieType)
+	public override void SetState(int state)
     {
-		_characterState = (CHARACTER_STATE_TYPE)dieType;
+		_characterState = (CHARACTER_STATE_TYPE)state;
 		switch(_characterState )
 		{
 		default: _stateUpdate = null; break;

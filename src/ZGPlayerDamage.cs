@@ -25,7 +25,7 @@ public class ZGPlayerDamage : MonoBehaviour
 		if(prefab != null)
 		{
 			
-			Transform copy = (Transform)(GameObject.Instantiate(prefab));
+			Transform copy = GameObject.Instantiate(prefab);
 			
 			if(copy != null)
 			{
