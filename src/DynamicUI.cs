@@ -93,8 +93,8 @@ public class KZPotionProcess
 				_potion.Value--;				 
 				_countLabel.text = _potion.Value.ToString ();
 
-				float recorveHP = PlayerCharacter.MaxHP * KZPlayerData.GetInstance().PlayerCharacter.PotionPercent();
-				ZGPlayer.player.RecoverHP(recorveHP);
+				float recoverHP = PlayerCharacter.MaxHP * KZPlayerData.GetInstance().PlayerCharacter.PotionPercent();
+				ZGPlayer.player.RecoverHP(recoverHP);
 				
 				_checkTime = constDelay;
 				PlayerQuestInGameCheckedClass.USE_POTION();

@@ -111,10 +111,10 @@ public class ZGMonster : ZGCharacter
 		}
 
 		// 데미지 흡혈
-		float recorveryHp = damage * KZPlayerData.GetInstance().PlayerCharacter.GetSkillValue(ITEM_SKILL.HP_ABSO);
-		if (recorveryHp >= 0.001f)
+		float recoveryHp = damage * KZPlayerData.GetInstance().PlayerCharacter.GetSkillValue(ITEM_SKILL.HP_ABSO);
+		if (recoveryHp >= 0.001f)
 		{
-			ZGPlayer.player.RecoverHP (recorveryHp);
+			ZGPlayer.player.RecoverHP (recoveryHp);
 		}
 		
 		// 카운터 공격
